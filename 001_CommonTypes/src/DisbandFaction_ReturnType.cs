@@ -1,0 +1,12 @@
+using System;
+
+namespace CommonTypes
+{
+	/// <summary>
+	/// Has no fields of its own; success alone is reported.
+	/// </summary>
+	[Serializable]
+	public class DisbandFaction_ReturnType:Common_ReturnData
+	{
+	}
+}

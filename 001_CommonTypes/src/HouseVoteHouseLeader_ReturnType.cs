@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace CommonTypes
+{
+	/// <summary>
+	/// The faction and house state after a vote for the house leader.
+	/// </summary>
+	[Serializable]
+	public class HouseVoteHouseLeader_ReturnType:Common_ReturnData
+	{
+		public List<FactionData> factionsList;
+		public long currentFactionChangePos;
+		public FactionData yourFaction;
+		
+		public HouseData[] m_houseData;
+		public HouseVoteData m_houseVoteData;
+	}
+}
