@@ -14,10 +14,3 @@ public sealed record CastleBoostDetectionInput
 
     public CastleVillageQualification[] Villages { get; set; } = [];
 }
-
-public sealed record CastleVillageQualification
-{
-    public int VillageId { get; set; }
-
-    public bool HasLongConstruction { get; set; }
-}

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GothBot.Core.Vision;
-using GothBot.Core.Gameplay;
-using GothBot.Core.Optimizer;
 using GothBot.Core.Bombs;
 
 namespace GothBot.Core.Testing

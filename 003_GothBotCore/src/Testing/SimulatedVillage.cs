@@ -7,8 +7,6 @@
  */
 using System;
 using System.Collections.Generic;
-using GothBot.Core.Vision;
-using GothBot.Core.Gameplay;
 
 namespace GothBot.Core.Testing
 {

@@ -6,7 +6,6 @@
  * rather than exceptions.
  */
 using System.Collections.Generic;
-using GothBot.Core.Village;
 
 namespace GothBot.Core.VillageLayout;
 

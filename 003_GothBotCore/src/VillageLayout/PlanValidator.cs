@@ -7,7 +7,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using GothBot.Core.Village;
 
 namespace GothBot.Core.VillageLayout;
 

@@ -1,0 +1,4 @@
+namespace GothBot.Core.CastleCard
+{
+    public enum CastleCardDecision { Skip, CancelThenPlay, Play, PlayFallback }
+}

@@ -1,0 +1,4 @@
+namespace GothBot.Core.Defence
+{
+    public enum TroopSource { OwnGarrison, Reinforcement }
+}

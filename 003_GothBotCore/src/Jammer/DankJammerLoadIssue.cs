@@ -1,0 +1,4 @@
+namespace GothBot.Core.Jammer
+{
+    public enum DankJammerLoadIssue { None, NoTarget, NoArmyCount }
+}

@@ -1,0 +1,8 @@
+namespace GothBot.Core.Radar
+{
+    /// <summary>Handed in by the library's caller.</summary>
+    public interface IServerInterdictExecutionActions
+    {
+        void InvokeVillageSelfID(int villageId);
+    }
+}

@@ -1,0 +1,4 @@
+namespace GothBot.Core.Testing
+{
+    public enum SimulatedVillageKind { Player }
+}
