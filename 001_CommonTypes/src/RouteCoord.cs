@@ -1,0 +1,15 @@
+namespace CommonTypes
+{
+    /// <summary>One grid step of a troop's route.</summary>
+    public class RouteCoord
+    {
+        public int x;
+        public int y;
+    }
+
+    /// <summary>The stat a contest ranks players by.</summary>
+    public enum ContestType
+    {
+        None,
+    }
+}
