@@ -258,8 +258,7 @@ namespace CommonTypes
                     SKLang l = new SKLang();
                     l.id = f.Name.Substring(0, 2);
 
-                    // The path is joined with a backslash, so this assumes Windows paths.
-                    SKLocalization sl = new SKLocalization(f.DirectoryName + "\\" + f.Name, true);
+                    SKLocalization sl = new SKLocalization(f.FullName, true);
                     if (sl.LangName.Length > 0) {
                         l.name = sl.LangName;
                         res.Add(l);
