@@ -168,56 +168,10 @@ private int rockID;
 
 #region events
 
-// Define a delegate encapsulating a function with
-// the signature we want our events to have
-[System.Reflection.Obfuscation(Exclude=true,ApplyToMembers=true)]
-public delegate void RockChipCallback( int x, int y, int destX, int destY);
-
 private RockChipCallback rockChipCallback;
 
 #endregion events
 #region sounds
-/// <summary>
-/// A round-robin pool of raw sound data for one kind of battle event.
-/// </summary>
-public class BattleSFX
-{
-public System.Collections.Generic.List<byte[]> sounds;
-private int nextSound;
-public int numSounds
-{
-    get{return sounds.Count;}
-}
-
-public BattleSFX()
-{
-    sounds=new System.Collections.Generic.List<byte[]>();
-    nextSound=0;
-}
-
-public void addSound(byte[] data)
-{
-    sounds.Add(data);
-}
-
-/// <summary>
-/// Hands out the pool's sounds in turn, wrapping to the first after the last, and returns null when
-/// the pool is empty.
-/// </summary>
-public byte[] getNextSound()
-{
-    if (sounds.Count==0)
-        return null;
-        
-    // The wrap is checked before the read, so the index stays valid even if the public list
-    // shrinks between calls.
-    if (nextSound>=sounds.Count)
-        nextSound=0;
-
-    return sounds[nextSound++];
-}
-}
-
 public BattleSFX arrowSounds;
 public BattleSFX meleeLightSounds;
 public BattleSFX meleeMetalSounds;
@@ -284,19 +238,7 @@ public BattleSFX catapultDieSounds;
         get{return troopsReachedCentre;}
     }
 
-public class BombardTarget
-{
-    public int x;
-    public int y;
-    public int level;
-}
 
-/// <summary>
-/// Sorts bombard targets by level in descending order, so the highest level comes first.
-/// </summary>
-static Comparison<BombardTarget> bw = (a, b)=>{ return b.level - a.level; };
-static Comparison<BombardTarget> bx = (a, b)=>{ return b.level - a.level; };
-static Comparison<BombardTarget> bz;
 
 /// <summary>
 /// Uses the same keepType*4+turretID layout as getTurretHeight but ignores collapse.
