@@ -13,7 +13,7 @@ namespace CommonTypes
 		public int facing;
 		public int turretClock = 1;
 
-		public int endingTick;
+		public long endingTick;
 
 		/// <summary>
 		/// Equality is by elementID alone, so two instances with the same ID compare equal

@@ -153,7 +153,7 @@ namespace CommonTypes {
                             troop.completionTime = keep.completionTime;
                             troop.elementID = x.elementID;
                             troop.damage = x.damage;
-                            troop.xPos = troop.homeX = x.xPos;
+                            troop.homeX = troop.xPos = x.xPos;
                             troop.homeY = troop.yPos = x.yPos;
                             troop.elementType = x.elementType;
                             troop.reinforcement = x.reinforcement;

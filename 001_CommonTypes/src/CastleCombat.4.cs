@@ -444,7 +444,7 @@ namespace CommonTypes
 											if (!this.castleElementsDestroyed.Contains(castleElement.elementID))
 											{
 												int num9 = 0;
-												int num10 = CastlesCommon.getElementSize(castleElement.elementType, out num9, out num9);
+												int num10 = CastlesCommon.getElementSize(castleElement.elementType, ref num9, ref num9);
 												if (num10 < 1)
 												{
 													num10 = 1;
@@ -1144,7 +1144,7 @@ namespace CommonTypes
 												BattleTroop battleTroop7 = enumerator.Current;
 												if ((battleTroop7.xPos - battleTroop6.xPos) * (battleTroop7.xPos - battleTroop6.xPos) + (battleTroop7.yPos - battleTroop6.yPos) * (battleTroop7.yPos - battleTroop6.yPos) < num45)
 												{
-													battleTroop7.captainsBonusDamageClock = this.CAPTAIN_BATTLE_CRY_DURATION;
+													battleTroop7.captainsBonusDamageClock = CAPTAIN_BATTLE_CRY_DURATION;
 												}
 											}
 											break;
@@ -1163,7 +1163,7 @@ namespace CommonTypes
 								{
 									if ((battleTroop8.xPos - battleTroop6.xPos) * (battleTroop8.xPos - battleTroop6.xPos) + (battleTroop8.yPos - battleTroop6.yPos) * (battleTroop8.yPos - battleTroop6.yPos) < num46)
 									{
-										battleTroop8.captainsHealAnimClock = this.CAPTAIN_RALLY_CRY_DURATION;
+										battleTroop8.captainsHealAnimClock = CAPTAIN_RALLY_CRY_DURATION;
 									}
 								}
 							}

@@ -238,9 +238,9 @@ namespace CommonTypes
 		{
 			public Queue<int> soundQueue = new Queue<int>();
 
-			public void Enqueue(int tick)
+			public void Enqueue(long tick)
 			{
-				this.soundQueue.Enqueue(tick);
+				this.soundQueue.Enqueue((int)tick);
 			}
 
 			/// <summary>

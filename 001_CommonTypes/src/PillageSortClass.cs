@@ -2,6 +2,8 @@ using CommonTypes;
 
 namespace CommonTypes
 {
+    public partial class CastleCombat
+    {
 	internal class PillageSortClass
 	{
 		public BattleTroop troop;
@@ -21,4 +23,5 @@ namespace CommonTypes
 			return true;
 		}
 	}
+    }
 }
