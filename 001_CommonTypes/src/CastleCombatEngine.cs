@@ -600,8 +600,14 @@ namespace CommonTypes
                 (obstacleMap[x][y] == OBSTACLE_WOODEN ? infraWoodSounds : infraStoneSounds).Enqueue(TickValue);
         }
 
+        /// <summary>
+        /// Starts the death animation once; a troop already dying (hit again by a missile still in
+        /// flight) is left as it is.
+        /// </summary>
         void addDyingTroop(BattleTroop troop, bool arrowDeath, bool fireDeath)
         {
+            if (troop.dying)
+                return;
             troop.dying = true;
             troop.moving = false;
             troop.dyingArrowAttack = arrowDeath;

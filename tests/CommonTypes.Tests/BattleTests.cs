@@ -16,7 +16,7 @@ namespace CommonTypes.Tests
             Castle_ArcherArrow_ArrowSpeed = 8,
             Castle_ArcherArrow_DamageAgainstTower = 10,
             Castle_ArcherArrow_DamageAgainstWall = 15,
-            Castle_ArcherArrow_DamageDefault = 20,
+            Castle_ArcherArrow_DamageDefault = 5,
             Castle_Catapult_Frequency = 200,
             Castle_Catapult_UnitDamage = 100,
             Castle_Catapult_BuildingDamage = 300,
@@ -81,18 +81,23 @@ namespace CommonTypes.Tests
 
     public class BattleTests
     {
+        static byte[] Attackers(int type, int x, int y, int count) => BattleSetup.Row(BattleSetup.Empty(), type, x, y, count);
+
         [Fact]
         public void StrongAttackBreaksAWeakCastle()
         {
             byte[] castle = BattleSetup.WallRing(8, CastlesCommon.CASTLE_PIECE_WOOD_WALL);
             byte[] defenders = BattleSetup.Row(BattleSetup.Empty(), CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT, 57, 65, 2);
-            byte[] attackers = BattleSetup.Row(BattleSetup.Empty(), CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 50, 100, 20);
-            CastleCombat combat = BattleSetup.Start(castle, defenders, attackers);
-            int ticks = BattleSetup.Run(combat);
-            var n = combat.getBattleTroopNumbers();
-            Console.WriteLine($"ticks {ticks} ended {combat.hasBattleFinished()} won {combat.hasAttackerWon()} att {n.numAttackingSwordsmen} def {n.numDefendingPeasants} destroyed {combat.numOfCastleInfrastructureTilesDestroyed()}");
-            Assert.True(combat.hasBattleFinished());
+            CastleCombat combat = BattleSetup.Start(castle, defenders, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 50, 100, 20));
+
+            Assert.InRange(BattleSetup.Run(combat), 1, 19999);
             Assert.True(combat.hasAttackerWon());
+            Assert.True(combat.AttackersReachedCentre);
+            Assert.True(combat.numOfCastleInfrastructureTilesDestroyed() > 0);
+            Assert.NotEmpty(combat.elementsDestroyed());
+            BattleTroopNumbers numbers = combat.getBattleTroopNumbers();
+            Assert.InRange(numbers.numAttackingSwordsmen, 1, 20);
+            Assert.Equal(numbers.numAttackingSwordsmen, combat.getAttackerList().Count);
         }
 
         [Fact]
@@ -103,13 +108,138 @@ namespace CommonTypes.Tests
             for (int i = -8; i <= 8; i += 2)
                 BattleSetup.Set(defenders, 59 + i, 67, CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER);
             BattleSetup.Row(defenders, CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN, 55, 63, 8);
-            byte[] attackers = BattleSetup.Row(BattleSetup.Empty(), CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT, 55, 100, 5);
-            CastleCombat combat = BattleSetup.Start(castle, defenders, attackers);
-            int ticks = BattleSetup.Run(combat);
-            var n = combat.getBattleTroopNumbers();
-            Console.WriteLine($"ticks {ticks} ended {combat.hasBattleFinished()} won {combat.hasAttackerWon()} att {n.numAttackingPeasants} def {n.numDefendingArchers}/{n.numDefendingSwordsmen}");
+            CastleCombat combat = BattleSetup.Start(castle, defenders, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT, 55, 100, 5));
+
+            BattleSetup.Run(combat);
             Assert.True(combat.hasBattleFinished());
             Assert.False(combat.hasAttackerWon());
+            BattleTroopNumbers numbers = combat.getBattleTroopNumbers();
+            Assert.Equal((0, 9, 8), (numbers.numAttackingPeasants, numbers.numDefendingArchers, numbers.numDefendingSwordsmen));
+            Assert.Equal(5, combat.sfxGetNumTroopDeaths());
+            Assert.True(combat.sfxGetNumArrows() >= 5);
+        }
+
+        [Fact]
+        public void AttackersRouteThroughAGapRatherThanBreakTheWall()
+        {
+            byte[] castle = BattleSetup.WallRing(8);
+            BattleSetup.Set(castle, 59, 67, CastlesCommon.CASTLE_PIECE_BLANK);
+            CastleCombat combat = BattleSetup.Start(castle, null, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 58, 100, 3));
+
+            BattleSetup.Run(combat);
+            Assert.True(combat.hasAttackerWon());
+            Assert.Equal(0, combat.numOfCastleInfrastructureTilesDestroyed());
+            Assert.True(combat.getAttackerRouteMap(59, 68) < combat.getAttackerRouteMap(52, 68));
+            Assert.Equal(1, combat.getObstacleMap(58, 67));
+        }
+
+        [Fact]
+        public void AttackersAdvanceAndKillDefendersInTheirWay()
+        {
+            byte[] defenders = BattleSetup.Row(BattleSetup.Empty(), CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT, 59, 80, 1);
+            CastleCombat combat = BattleSetup.Start(BattleSetup.Empty(), defenders, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 58, 100, 3));
+            for (int i = 0; i < 100; i++)
+                combat.tick();
+            Assert.All(combat.getAttackerList(), a => Assert.True(a.yPos < 100));
+
+            BattleSetup.Run(combat);
+            Assert.True(combat.hasAttackerWon());
+            Assert.Equal(0, combat.getBattleTroopNumbers().numDefendingPeasants);
+            Assert.Single(combat.elementsDestroyed());
+            Assert.True(combat.sfxGetNumMeleeMetal() > 0);
+        }
+
+        [Fact]
+        public void CatapultRocksLandAndDamageBuildings()
+        {
+            byte[] castle = BattleSetup.WallRing(8);
+            byte[] attackers = BattleSetup.Empty();
+            BattleSetup.Set(attackers, 59, 95, CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT);
+            BattleSetup.Set(attackers, 0, 0, CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT);
+            // Trailer: the catapult's tile and its target tile on the wall.
+            attackers = attackers.Concat(new byte[] { 59, 95, 59, 67 }).ToArray();
+            var landed = new List<RockMissile>();
+            var combat = new CastleCombat(landed.Add);
+            combat.startBattle(BattleSetup.World(), CastlesCommon.compressCastleData(castle), null, null,
+                CastlesCommon.compressCastleData(attackers), 0, 0, 0, 0, 1, null, new DateTime(2026, 1, 1),
+                new CastleResearchData(), new CastleResearchData(), 0, 0, 0, 0, false);
+            for (int i = 0; i < 400 && landed.Count == 0; i++)
+                combat.tick();
+
+            RockMissile rock = Assert.Single(landed);
+            Assert.Equal((59, 67), (rock.targX, rock.targY));
+            Assert.Contains(combat.getDamagedBuildingList(), b => b.xPos == 59 && b.yPos == 67 && b.damage >= 300);
+            Assert.Contains(combat.getDamagedBuildingList(), b => b.xPos == 60 && b.yPos == 67 && b.damage >= 100);
+        }
+
+        [Fact]
+        public void PitsHurtTheTroopsThatStepOnThem()
+        {
+            byte[] castle = BattleSetup.Empty();
+            BattleSetup.Set(castle, 59, 80, CastlesCommon.CASTLE_PIECE_PIT);
+            CastleCombat combat = BattleSetup.Start(castle, null, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 59, 100, 1));
+            BattleSetup.Run(combat);
+
+            int ballista = 0, oil = 0, traps = 0;
+            combat.getAchievementStats(ref ballista, ref oil, ref traps);
+            Assert.Equal(1, traps);
+            Assert.Equal(1, combat.sfxGetNumPitsOpen());
+            Assert.Contains(combat.getDamagedBuildingList(), b => b.elementType == CastlesCommon.CASTLE_PIECE_PIT && b.damage == 50);
+            Assert.True(combat.hasAttackerWon());
+        }
+
+        [Fact]
+        public void OilPotsBurnAttackersNearby()
+        {
+            byte[] defenders = BattleSetup.Empty();
+            BattleSetup.Set(defenders, 61, 75, CastlesCommon.CASTLE_UNIT_DEFENDER_OIL);
+            CastleCombat combat = BattleSetup.Start(BattleSetup.Empty(), defenders, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT, 58, 100, 3));
+            BattleSetup.Run(combat);
+
+            int ballista = 0, oil = 0, traps = 0;
+            combat.getAchievementStats(ref ballista, ref oil, ref traps);
+            Assert.Equal(1, oil);
+            Assert.True(combat.sfxGetNumTroopDeathsOnFire() > 0);
+            Assert.True(combat.getAttackerList().Count < 3);
+        }
+
+        [Fact]
+        public void PillageClockRunsDownWhileAttackersPillageThenTheyLeave()
+        {
+            CastleCombat combat = BattleSetup.Start(BattleSetup.Empty(), null, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 55, 100, 6), pillage: 3);
+            Assert.Equal(60, combat.PillageClockMax);
+            int lowest = int.MaxValue;
+            while (!combat.hasBattleFinished() && combat.TickValue < 20000)
+            {
+                combat.tick();
+                if (combat.PillageClock > 0)
+                    lowest = Math.Min(lowest, combat.PillageClock);
+            }
+            Assert.InRange(lowest, 1, 59);
+            Assert.True(combat.hasAttackerWon());
+            Assert.Equal(3, combat.pillagePercentSuccessfullyTaken());
+            Assert.Equal(6, combat.getAttackerList().Count);
+        }
+    }
+
+    public class BattleSoundTests
+    {
+        [Fact]
+        public void QueuesCountEventsAndDropThoseOlderThanTheirGap()
+        {
+            var combat = new CastleCombat { soundTracking = true, TickValue = 10 };
+            combat.buildingDestroyedSFX(CastlesCommon.CASTLE_PIECE_WOOD_WALL);
+            combat.buildingDestroyedSFX(CastlesCommon.CASTLE_PIECE_STONE_TOWER3);
+            combat.buildingDestroyedSFX(CastlesCommon.CASTLE_PIECE_MOAT);
+            combat.buildingDestroyedSFX(CastlesCommon.CASTLE_PIECE_STONE_WALL);
+            Assert.Equal((1, 1, 1), (combat.sfxGetNumWoodDestroyed(), combat.sfxGetNumStoneLargeDestroyed(), combat.sfxGetNumStoneSmallDestroyed()));
+
+            combat.TickValue = 20;
+            combat.processSoundTrackingQueue(0, 0, 0, 0, 0, 0, 0, 0, 10, 0, 0, 0);
+            Assert.Equal(1, combat.sfxGetNumWoodDestroyed());
+            combat.TickValue = 21;
+            combat.processSoundTrackingQueue(0, 0, 0, 0, 0, 0, 0, 0, 10, 0, 0, 0);
+            Assert.Equal(0, combat.sfxGetNumWoodDestroyed());
         }
     }
 }
