@@ -68,11 +68,11 @@ namespace CommonTypes
         public bool CARDTYPE_CALL_TO_ARMS { get { return cardInPlay(defenderResearchData, CardTypes.CARDTYPE_CALL_TO_ARMS); } }
 
         /// <summary>
-        /// How long an opened pit stays open: halved by the reuse-pits card, so it is ready sooner.
+        /// How long an opened pit stays open and hurts: doubled by the reuse-pits card, so it is used again (inferred length).
         /// </summary>
         public int CARD_reusePit(int openTicks)
         {
-            return cardInPlay(defenderResearchData, CardTypes.CARDTYPE_REUSE_PITS) ? openTicks / 2 : openTicks;
+            return cardInPlay(defenderResearchData, CardTypes.CARDTYPE_REUSE_PITS) ? openTicks * 2 : openTicks;
         }
 
         /// <summary>

@@ -6,10 +6,4 @@ namespace CommonTypes
         public int x;
         public int y;
     }
-
-    /// <summary>The stat a contest ranks players by.</summary>
-    public enum ContestType
-    {
-        None,
-    }
 }

@@ -56,14 +56,15 @@ namespace CommonTypes.Tests
             return map;
         }
 
-        public static CastleCombat Start(byte[] castle, byte[] defenders, byte[] attackers, WorldData world = null, int pillage = 0)
+        public static CastleCombat Start(byte[] castle, byte[] defenders, byte[] attackers, WorldData world = null, int pillage = 0,
+            CastleResearchData defenderResearch = null)
         {
             var combat = new CastleCombat();
             combat.soundTracking = true;
             combat.startBattle(world ?? World(), CastlesCommon.compressCastleData(castle), null,
                 defenders == null ? null : CastlesCommon.compressCastleData(defenders),
                 CastlesCommon.compressCastleData(attackers), 0, 0, 0, 0, 1, null, new DateTime(2026, 1, 1),
-                new CastleResearchData(), new CastleResearchData(), pillage, 0, 0, 0, false);
+                defenderResearch ?? new CastleResearchData(), new CastleResearchData(), pillage, 0, 0, 0, false);
             return combat;
         }
 
@@ -186,6 +187,13 @@ namespace CommonTypes.Tests
             Assert.Equal(1, combat.sfxGetNumPitsOpen());
             Assert.Contains(combat.getDamagedBuildingList(), b => b.elementType == CastlesCommon.CASTLE_PIECE_PIT && b.damage == 50);
             Assert.True(combat.hasAttackerWon());
+
+            // The defender's reuse-pits card keeps the opened pit hurting for longer.
+            var research = new CastleResearchData { cardInPlay1 = CardTypes.CARDTYPE_REUSE_PITS };
+            CastleCombat withCard = BattleSetup.Start(castle, null, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 59, 100, 1), defenderResearch: research);
+            BattleSetup.Run(withCard);
+            long EndingTick(CastleCombat c) => c.getDamagedBuildingList().OfType<BattleBuilding>().Single(b => b.openPit).endingTick;
+            Assert.Equal(EndingTick(combat) + 150, EndingTick(withCard));
         }
 
         [Fact]

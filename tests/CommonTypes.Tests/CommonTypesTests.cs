@@ -126,8 +126,9 @@ namespace CommonTypes.Tests
             var w = World();
             Assert.Equal((int)((1.5 * 1000 + 1000.0 * 1000 / 1000) * 100), TradingCalcs.calcMaxLevel(w, (int)ResourceTypes.WOOD));
             Assert.Equal((int)((1.0 * 1000 + 1000.0 * 1000 / 500) * 5), TradingCalcs.calcMaxLevel(w, (int)ResourceTypes.SILK));
-            int cost = TradingCalcs.calcGoldCost(w, 1000, (int)ResourceTypes.WOOD);
-            Assert.InRange(cost, 2, 300);
+            // 1000 stored over 100: ceil((sqrt(1.5^2 + 4 * 0.001 * 10) - 1.5) / 0.002) = 7, 301 - 7 = 294,
+            // halved 147, plus a quarter 183.
+            Assert.Equal(183, TradingCalcs.calcGoldCost(w, 1000, (int)ResourceTypes.WOOD));
             Assert.Equal(80, TradingCalcs.calcSellCost(w, 100));
         }
 

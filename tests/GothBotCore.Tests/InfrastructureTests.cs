@@ -112,6 +112,7 @@ namespace GothBotCore.Tests
         {
             Assert.Equal(60000, ServiceInterval.ToMilliseconds(60, 1000));
             Assert.Equal(ServiceInterval.MinimumMilliseconds, ServiceInterval.ToMilliseconds(0, 1000));
+            Assert.Equal(ServiceInterval.MinimumMilliseconds, ServiceInterval.ToMilliseconds(1, 500));
             Assert.Equal(ServiceInterval.MaximumMilliseconds, ServiceInterval.ToMilliseconds(int.MaxValue, 1000));
             Assert.Equal(ServiceInterval.MinimumMilliseconds, ServiceInterval.NormalizeMilliseconds(5));
         }

@@ -17,6 +17,10 @@ public static class ServiceInterval
 
         // Multiplying as long keeps the product from overflowing int before it is clamped.
         var product = (long)interval * multiplier;
+        if (product < MinimumMilliseconds) {
+            return MinimumMilliseconds;
+        }
+
         return product <= MaximumMilliseconds
             ? (int)product
             : MaximumMilliseconds;
