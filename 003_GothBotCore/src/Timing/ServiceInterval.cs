@@ -17,12 +17,8 @@ public static class ServiceInterval
 
         // Multiplying as long keeps the product from overflowing int before it is clamped.
         var product = (long)interval * multiplier;
-        if (product < MinimumMilliseconds) {
-            return MinimumMilliseconds;
-        }
-
         return product <= MaximumMilliseconds
-            ? (int)product
+            ? NormalizeMilliseconds((int)product)
             : MaximumMilliseconds;
     }
 
