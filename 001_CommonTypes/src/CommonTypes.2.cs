@@ -293,11 +293,11 @@ namespace CommonTypes
 
         /// <summary>
         /// Replaces the caller's reference with the deserialized object. The file must hold a
-        /// VillageLayoutNew or the cast throws. If deserializing throws, the stream is not closed.
+        /// VillageLayoutNew or the cast throws; the stream is closed either way.
         /// </summary>
         public static void loadLayout (string filename, ref VillageLayoutNew villageLayout)
         {
-            Stream stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
+            using Stream stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
             IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter ();
             villageLayout = (VillageLayoutNew)formatter.Deserialize (stream);
             stream.Close ();
@@ -539,8 +539,8 @@ namespace CommonTypes
         }
         /// <summary>
         /// Rejects only cells whose value is exactly 16384. A cell with 16384 plus any other bit
-        /// does not match here. buildingType is not read. Only negative coordinates are skipped, so
-        /// callers must keep the footprint below the row and column counts of mapLayout.
+        /// does not match here. buildingType is not read. Footprint cells outside mapLayout are
+        /// skipped.
         /// </summary>
         public static ErrorCodes.ErrorCode checkBuildingAgainstOtherBuildings (int[][] mapLayout,
             int[] buildingArray, Point buildingLocation, int buildingType)
@@ -549,7 +549,7 @@ namespace CommonTypes
             for (int c = 0; c < buildingSize; c++) {
                 int xe = buildingLocation.X + buildingArray [c * 2];
                 int ye = buildingLocation.Y + buildingArray [c * 2 + 1];
-                if (xe >= 0 && ye >= 0) {
+                if (xe >= 0 && ye >= 0 && ye < mapLayout.Length && xe < mapLayout [ye].Length) {
                     if ((mapLayout [ye] [xe]  ) ==
                             16384  ) {
                         return ErrorCodes.ErrorCode.VILLAGE_BUILDINGS_CANT_PLACE_BUILDING_HERE_BUILDINGS_ALREADY_HERE;
@@ -675,7 +675,7 @@ namespace CommonTypes
         /// </summary>
         public static void loadLayout (string filename, ref VillageLayout villageLayout)
         {
-            Stream stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
+            using Stream stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
             IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter ();
             villageLayout = (VillageLayout)formatter.Deserialize (stream);
             stream.Close ();
@@ -887,8 +887,8 @@ namespace CommonTypes
             return ErrorCodes.ErrorCode.OK;
         }
         /// <summary>
-        /// Same exact-value test against 16384 as in VillageLayoutNew. Only negative coordinates
-        /// are skipped.
+        /// Same exact-value test against 16384 as in VillageLayoutNew. Footprint cells outside
+        /// mapLayout are skipped.
         /// </summary>
         public static ErrorCodes.ErrorCode checkBuildingAgainstOtherBuildings (int[][] mapLayout,
             int[] buildingArray, Point buildingLocation, int buildingType)
@@ -897,7 +897,7 @@ namespace CommonTypes
             for (int c = 0; c < buildingSize; c++) {
                 int xe = buildingLocation.X + buildingArray [c * 2];
                 int ye = buildingLocation.Y + buildingArray [c * 2 + 1];
-                if (xe >= 0 && ye >= 0) {
+                if (xe >= 0 && ye >= 0 && ye < mapLayout.Length && xe < mapLayout [ye].Length) {
                     if ((mapLayout [ye] [xe]  ) ==
                             16384  ) {
                         return ErrorCodes.ErrorCode.VILLAGE_BUILDINGS_CANT_PLACE_BUILDING_HERE_BUILDINGS_ALREADY_HERE;

@@ -15,7 +15,7 @@ namespace CommonTypes
 		/// </summary>
 		public bool test(int testDist)
 		{
-			if (testDist <= this.dist && (troop != null))
+			if (testDist >= this.dist && (troop != null))
 			{
 				return false;
 			}

@@ -6,12 +6,12 @@ namespace CommonTypes
 	{
 		/// <summary>
 		/// Reverses EncodeData: two equal consecutive bytes are followed by a count of extra
-		/// copies. The output buffer is the larger of 15924 bytes and ten times the input, and
-		/// longer output throws IndexOutOfRangeException. Empty input throws at _data[0].
+		/// copies. The output buffer is the larger of 15924 bytes and 86 times the input, enough for
+		/// runs of 257 bytes stored in three. Empty input throws at _data[0].
 		/// </summary>
 		public static byte[] DecodeData( byte [] _data )
 		{
-			int sizeMultiplier = _data.Length * 10;
+			int sizeMultiplier = _data.Length * 86;
 			if ( sizeMultiplier < 15924 )
 			{
 				sizeMultiplier = 15924;
@@ -23,6 +23,11 @@ namespace CommonTypes
 			int cnt = 0;
 
 			d2 = _data[0];
+
+			if ( _data.Length == 1 )
+			{
+				_decodeData[cnt++] = d2;
+			}
 
 			int i = 1;
 			while ( i < _data.Length )
@@ -87,6 +92,10 @@ namespace CommonTypes
 			_encodeData = new byte[len * 2];
 
 			d1 = _data[0];
+			if ( len == 1 )
+			{
+				_encodeData[cnt++] = d1;
+			}
 			for ( int i = 1; i < _data.Length; ) 
 			{
 				d2 = _data[i++];

@@ -59,8 +59,8 @@ namespace CommonTypes
 
         public static void LoadLocalizationUnity(string languageID, byte[] b)
         {
-            // Once set, every later load, including language scans, reads from memoryStreamUnity
-            // instead of disk.
+            // Once set, every later load reads from memoryStreamUnity instead of disk; language
+            // scans still read their files.
             isUnityClient = true;
             memoryStreamUnity = new MemoryStream(b);
             LoadLocalization("", languageID);
@@ -79,7 +79,7 @@ namespace CommonTypes
             
             StreamReader file = null;
             try {
-                if (isUnityClient)
+                if (isUnityClient && !captureLangName)
                 {
                     file = new StreamReader(memoryStreamUnity);
                 }

@@ -102,6 +102,32 @@ namespace CommonTypes.Tests
         }
 
         [Fact]
+        public void ASecondBattleOnTheSameObjectKeepsNoBuildingsOfTheFirst()
+        {
+            byte[] castle = BattleSetup.Empty();
+            BattleSetup.Set(castle, 59, 70, CastlesCommon.CASTLE_PIECE_BALLISTA_TOWER);
+            var combat = new CastleCombat();
+            void Battle(byte[] map)
+            {
+                combat.startBattle(BattleSetup.World(), CastlesCommon.compressCastleData(map), null, null,
+                    CastlesCommon.compressCastleData(Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 55, 100, 6)), 0, 0, 0, 0, 1, null,
+                    new DateTime(2026, 1, 1), new CastleResearchData(), new CastleResearchData(), 0, 0, 0, 0, false);
+                BattleSetup.Run(combat);
+            }
+            int Bolts()
+            {
+                int ballista = 0, oil = 0, traps = 0;
+                combat.getAchievementStats(ref ballista, ref oil, ref traps);
+                return ballista;
+            }
+            Battle(castle);
+            int firstBattleBolts = Bolts();
+            Assert.True(firstBattleBolts > 0);
+            Battle(BattleSetup.Empty());
+            Assert.Equal(firstBattleBolts, Bolts());
+        }
+
+        [Fact]
         public void WeakAttackFailsAgainstAStrongCastle()
         {
             byte[] castle = BattleSetup.WallRing(8);
@@ -209,6 +235,18 @@ namespace CommonTypes.Tests
             Assert.Equal(1, oil);
             Assert.True(combat.sfxGetNumTroopDeathsOnFire() > 0);
             Assert.True(combat.getAttackerList().Count < 3);
+
+            // A pot pours on an attacker standing two cells above it.
+            defenders = BattleSetup.Empty();
+            BattleSetup.Set(defenders, 59, 92, CastlesCommon.CASTLE_UNIT_DEFENDER_OIL);
+            byte[] attackers = BattleSetup.Empty();
+            BattleSetup.Set(attackers, 59, 90, CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT);
+            BattleSetup.Set(attackers, 0, 0, CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT);
+            combat = BattleSetup.Start(BattleSetup.Empty(), defenders, attackers.Concat(new byte[] { 59, 90, 59, 59 }).ToArray());
+            for (int i = 0; i < 50; i++)
+                combat.tick();
+            combat.getAchievementStats(ref ballista, ref oil, ref traps);
+            Assert.Equal(1, oil);
         }
 
         [Fact]
@@ -217,12 +255,23 @@ namespace CommonTypes.Tests
             CastleCombat combat = BattleSetup.Start(BattleSetup.Empty(), null, Attackers(CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN, 55, 100, 6), pillage: 3);
             Assert.Equal(60, combat.PillageClockMax);
             int lowest = int.MaxValue;
+            bool carriersChosen = false;
+            int Distance(CastleElement t) => (t.xPos - 59) * (t.xPos - 59) + (t.yPos - 59) * (t.yPos - 59);
             while (!combat.hasBattleFinished() && combat.TickValue < 20000)
             {
                 combat.tick();
                 if (combat.PillageClock > 0)
                     lowest = Math.Min(lowest, combat.PillageClock);
+                List<BattleTroop> troops = combat.getAttackerList().Cast<BattleTroop>().ToList();
+                if (!carriersChosen && troops.Any(t => t.pillageCarry))
+                {
+                    // The three attackers nearest the centre carry the loot.
+                    carriersChosen = true;
+                    Assert.Equal(3, troops.Count(t => t.pillageCarry));
+                    Assert.True(troops.Where(t => t.pillageCarry).Max(Distance) <= troops.Where(t => !t.pillageCarry).Min(Distance));
+                }
             }
+            Assert.True(carriersChosen);
             Assert.InRange(lowest, 1, 59);
             Assert.True(combat.hasAttackerWon());
             Assert.Equal(3, combat.pillagePercentSuccessfullyTaken());

@@ -105,6 +105,9 @@ namespace CommonTypes.Tests
             Assert.Equal(new byte[118 * 118], CastlesCommon.decompressCastleData(new byte[] { 5, 5 }));
             byte[] raw = { 1, 1, 1, 1, 2, 3, 3 };
             Assert.Equal(raw, RLECompress.DecodeData(RLECompress.EncodeData(raw)));
+            Assert.Equal(new byte[] { 7 }, RLECompress.DecodeData(RLECompress.EncodeData(new byte[] { 7 })));
+            byte[] repetitive = Enumerable.Repeat((byte)3, 40000).ToArray();
+            Assert.Equal(repetitive, RLECompress.DecodeData(RLECompress.EncodeData(repetitive)));
         }
     }
 
@@ -283,6 +286,10 @@ namespace CommonTypes.Tests
             Assert.Equal(ErrorCode.VILLAGE_BUILDINGS_CANT_PLACE_BUILDING_HERE_WRONG_LOGIC, VillageLayout.checkBuildingAgainstLandscape(map, footprint, new Point(2, 3), 7, 64, 128));
             map[3][4] = 16384;
             Assert.Equal(ErrorCode.VILLAGE_BUILDINGS_CANT_PLACE_BUILDING_HERE_BUILDINGS_ALREADY_HERE, VillageLayout.checkBuildingAgainstOtherBuildings(map, footprint, new Point(3, 3), 7));
+            // A footprint reaching past the right edge is checked on its cells inside the map only.
+            var edge = new Point(VillageLayout.VILLAGE_MAP_WIDTH - 1, 3);
+            Assert.Equal(ErrorCode.OK, VillageLayout.checkBuildingAgainstOtherBuildings(map, footprint, edge, 7));
+            Assert.Equal(ErrorCode.OK, VillageLayoutNew.checkBuildingAgainstOtherBuildings(map, footprint, edge, 7));
         }
 
         [Fact]
