@@ -222,7 +222,9 @@ namespace GameProxy
                 {
                     string ln = name.ToLowerInvariant();
                     if (ln == "transfer-encoding" || ln == "content-length" || ln == "connection") continue;
-                    WriteAscii(clientStream, name + ": " + webResp.Headers[name] + "\r\n");
+                    // Each value goes on its own line, so several cookies stay separate.
+                    foreach (string value in webResp.Headers.GetValues(name))
+                        WriteAscii(clientStream, name + ": " + value + "\r\n");
                 }
                 // The body is fully buffered, so an exact Content-Length replaces any chunked or
                 // original length header.
@@ -263,7 +265,11 @@ namespace GameProxy
                 {
                     upstreamTcp = new TcpClient(pu.Host, pu.Port);
                     upstream = upstreamTcp.GetStream();
-                    string req = "CONNECT " + hostPort + " HTTP/1.1\r\nHost: " + hostPort + "\r\n\r\n";
+                    string req = "CONNECT " + hostPort + " HTTP/1.1\r\nHost: " + hostPort + "\r\n";
+                    NetworkCredential cred = ((WebProxy)proxy).Credentials as NetworkCredential;
+                    if (cred != null)
+                        req += "Proxy-Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(cred.UserName + ":" + cred.Password)) + "\r\n";
+                    req += "\r\n";
                     WriteAscii(upstream, req);
                     string line = ReadLine(upstream);
                     string h;

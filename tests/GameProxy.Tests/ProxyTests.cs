@@ -186,11 +186,14 @@ namespace GameProxy.Tests
         public void UpstreamProxyFromNumberedFileCarriesRequest()
         {
             using (var upstream = new LocalServer("text/xml", Xml))
-            using (var proxy = new RunningProxy("127.0.0.1\n" + upstream.Port + "\n", "7"))
+            using (var proxy = new RunningProxy("127.0.0.1\n" + upstream.Port + "\nuser\npw\n", "7"))
             {
                 string reply = proxy.Send("GET http://game.invalid/x HTTP/1.1\r\nHost: game.invalid\r\n\r\n");
                 Assert.EndsWith(Xml, reply);
                 Assert.StartsWith("GET http://game.invalid/x HTTP/1.1", upstream.LastRequest);
+                proxy.Send("CONNECT game.invalid:443 HTTP/1.1\r\n\r\n");
+                Assert.StartsWith("CONNECT game.invalid:443 HTTP/1.1", upstream.LastRequest);
+                Assert.Contains("Proxy-Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user:pw")) + "\r\n", upstream.LastRequest);
             }
         }
 
