@@ -200,6 +200,12 @@ namespace GothBotCore.Tests
             Assert.Equal(0, t.GetReservedIncoming(20));
             Assert.Empty(t.GetTrackedParishIds());
             Assert.Empty(t.GetTrackedTargetIds());
+
+            // A new launch takes the flags at launch as its baseline, not the last value seen before.
+            t.RecordIncoming(1, 20, 9);
+            t.ObserveCurrentFlags(20, 9);
+            t.ConfirmTargetFlagsRemoved(1, 1);
+            Assert.Equal(1, t.GetReservedIncoming(20));
         }
     }
 }

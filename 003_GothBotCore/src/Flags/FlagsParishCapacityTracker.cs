@@ -143,9 +143,10 @@ namespace GothBot.Core.Flags
                     TryRelease(parishId);
                 }
 
-                // This runs even when the rise just released the last reservation, so the parish
-                // keeps this value as its baseline for a later RecordIncoming.
-                _lastObservedFlags[parishId] = observedFlags;
+                // Skipped when the rise just released the last reservation, so the next
+                // RecordIncoming takes a fresh baseline.
+                if (_reservedIncoming.ContainsKey(parishId))
+                    _lastObservedFlags[parishId] = observedFlags;
             }
         }
 
