@@ -15,7 +15,7 @@ namespace GameProxy
         const string PortFile = "shk_game_proxy_port.txt";
 
         // Present a .NET Framework-style UA.
-        internal const string ClrTwoUA =
+        internal const string ClrUserAgent =
             "Mozilla/4.0 (compatible; MSIE 6.0; MS Web Services Client Protocol 2.0.50727.8806)";
 
         internal static string PortFilePath
@@ -27,11 +27,11 @@ namespace GameProxy
         static void Main(string[] args)
         {
             // Optional: GameProxy.exe [upstreamProxyFileId]
-            int upstreamPort = 0;
-            if (args.Length > 0) int.TryParse(args[0], out upstreamPort);
+            int upstreamProxyFileId = 0;
+            if (args.Length > 0) int.TryParse(args[0], out upstreamProxyFileId);
             // Non-numeric or missing arguments leave the id at 0, which selects the default file
             // name.
-            UpstreamProxyPath = Path.Combine(Path.GetTempPath(), "shk_upstream_proxy_" + upstreamPort + ".txt");
+            UpstreamProxyPath = Path.Combine(Path.GetTempPath(), "shk_upstream_proxy_" + upstreamProxyFileId + ".txt");
 
             TcpListener listener = null;
             int port = 0;
@@ -151,7 +151,7 @@ namespace GameProxy
             catch { return false; }
 
             webReq.Method = method;
-            webReq.UserAgent = Program.ClrTwoUA;
+            webReq.UserAgent = Program.ClrUserAgent;
             webReq.AllowAutoRedirect = false;
             webReq.KeepAlive = true;
 
@@ -163,7 +163,7 @@ namespace GameProxy
                 // which would otherwise bypass the OS-level VPN adapter.
                 webReq.ServicePoint.BindIPEndPointDelegate = delegate(ServicePoint sp, IPEndPoint remoteEndPoint, int retryCount)
                 {
-                    if (remoteEndPoint.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6)
+                    if (remoteEndPoint.AddressFamily == AddressFamily.InterNetworkV6)
                         throw new InvalidOperationException("Rejecting IPv6 route to avoid bypassing OS-level VPN.");
                     // Port 0 lets the OS choose the local port; IPAddress.Any leaves the interface
                     // choice to routing.
@@ -210,7 +210,7 @@ namespace GameProxy
                 }
 
                 // Validate: .NET remoting response must NOT start with '<' (HTML error page)
-                bool looksLikeHtml = respBody.Length > 0 && respBody[0] == (byte)'<' &&
+                bool looksLikeHtml = respBody.Length > 0 && respBody[0] == '<' &&
                                      !IsXmlRemotingResponse(respBody);
                 // An empty body or an HTML page is never relayed; returning false closes the
                 // client connection without any reply.
@@ -272,8 +272,7 @@ namespace GameProxy
                     req += "\r\n";
                     WriteAscii(upstream, req);
                     string line = ReadLine(upstream);
-                    string h;
-                    while (!String.IsNullOrEmpty(h = ReadLine(upstream))) { }
+                    while (!String.IsNullOrEmpty(ReadLine(upstream))) { }
                     // Any status line containing "200" counts as success. The remaining header
                     // lines are drained first so that no upstream header bytes leak into the
                     // relayed tunnel.
@@ -319,12 +318,12 @@ namespace GameProxy
             foreach (IPAddress a in addrs)
             {
                 // Only the first IPv4 address is tried, with no fallback to later ones.
-                if (a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) { v4 = a; break; }
+                if (a.AddressFamily == AddressFamily.InterNetwork) { v4 = a; break; }
             }
-            // 11001 makes the failure look like a normal DNS miss; the caller turns any exception
-            // into a 502.
-            if (v4 == null) throw new SocketException(11001); // WSAHOST_NOT_FOUND
-            TcpClient tc = new TcpClient(System.Net.Sockets.AddressFamily.InterNetwork);
+            // HostNotFound makes the failure look like a normal DNS miss; the caller turns any
+            // exception into a 502.
+            if (v4 == null) throw new SocketException((int)SocketError.HostNotFound);
+            TcpClient tc = new TcpClient(AddressFamily.InterNetwork);
             tc.Connect(v4, port);
             return tc;
         }
