@@ -122,7 +122,7 @@ public static class ShotgunPlanner
 
         // Per-launch effective multiplier for offset math. Mult fallback: 1 if neither a
         // single-use card nor a timeframe-covered slot.
-        static double Eff(LaunchCandidate l, Dictionary<(long, long), int> cardIds,
+        static double EffectiveMultiplier(LaunchCandidate l, Dictionary<(long, long), int> cardIds,
             Dictionary<(long, long), double> mults, TimeframeCard? tf, HashSet<(long, long)> tfKeys)
         {
             var key = (l.SourceVillageId, l.ArmyIndex);
@@ -133,8 +133,8 @@ public static class ShotgunPlanner
 
         // The largest effective travel time becomes the common arrival target that every offset is
         // measured against.
-        var maxEff = launches.Max(l => l.BaseTravel.TotalSeconds
-            / Eff(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys));
+        var maxEffectiveTravel = launches.Max(l => l.BaseTravel.TotalSeconds
+            / EffectiveMultiplier(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys));
 
         // Shotgun: all offsets zero. Otherwise slowest-first, with offsets clamped up to at
         // least one latency from the previous send so each launch has its own swing window.
@@ -151,18 +151,19 @@ public static class ShotgunPlanner
             // Sorting by ideal offset ascending makes the slowest effective trip leave first, at
             // offset 0, so the clamp below only pushes later sends back.
             var staggered = launches
-                .OrderBy(l => maxEff - (l.BaseTravel.TotalSeconds
-                    / Eff(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys)))
+                .OrderBy(l => maxEffectiveTravel - (l.BaseTravel.TotalSeconds
+                    / EffectiveMultiplier(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys)))
                 .ThenBy(l => l.SourceVillageId)
                 .ThenBy(l => l.ArmyIndex)
                 .ToList();
             var prevOffset = double.NegativeInfinity;
             foreach (var l in staggered)
             {
-                var eff = Eff(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys);
-                // The offset is timed to land on maxEff. For example, with maxEff 100 s, a 60 s
-                // trip under a 1.5 card takes 40 s, so it leaves at 60 s and arrives at 100 s.
-                var offset = maxEff - (l.BaseTravel.TotalSeconds / eff);
+                var eff = EffectiveMultiplier(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys);
+                // The offset is timed to land on maxEffectiveTravel. For example, with
+                // maxEffectiveTravel 100 s, a 60 s trip under a 1.5 card takes 40 s, so it leaves at
+                // 60 s and arrives at 100 s.
+                var offset = maxEffectiveTravel - (l.BaseTravel.TotalSeconds / eff);
                 // Keeps sends at least one latency apart. For example, with latency 2 s, a
                 // previous offset of 10 s and a computed 11 s, the send moves to 12 s and lands 1
                 // s late, which widens the spread.
@@ -183,15 +184,15 @@ public static class ShotgunPlanner
             var offset = byKey[key];
             planned.Add(new PlannedLaunch(l.SourceVillageId, l.ArmyIndex, cardId, TimeSpan.FromSeconds(offset)));
             var arrivalAt = offset + (l.BaseTravel.TotalSeconds
-                / Eff(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys));
+                / EffectiveMultiplier(l, assignedCardId, assignedMult, timeframe, timeframeCoveredKeys));
             if (arrivalAt < firstArrivesAt) firstArrivesAt = arrivalAt;
             if (arrivalAt > lastArrivesAt) lastArrivesAt = arrivalAt;
         }
 
         // Canonicalise output order to input order so callers can match planned[i] to
         // launches[i] without re-keying.
-        var byKey2 = planned.ToDictionary(p => (p.SourceVillageId, p.ArmyIndex));
-        var ordered = launches.Select(l => byKey2[(l.SourceVillageId, l.ArmyIndex)]).ToList();
+        var plannedByKey = planned.ToDictionary(p => (p.SourceVillageId, p.ArmyIndex));
+        var ordered = launches.Select(l => plannedByKey[(l.SourceVillageId, l.ArmyIndex)]).ToList();
 
         // Arrivals are offset plus effective travel, so the clamping above shows up here as a
         // spread above zero.

@@ -11,7 +11,7 @@ using System;
 namespace GothBot.Core.Radar
 {
     /// <summary>
-    /// Typed payload from the server interdict signal (#335 phase 1). Business/VO layer for the
+    /// Typed payload from the server interdict signal. Business/VO layer for the
     /// wire projection; no IO, no VillageInterdictState mutation.
     /// </summary>
     public sealed record ServerInterdictSignalPayload
@@ -29,7 +29,7 @@ namespace GothBot.Core.Radar
     }
 
     /// <summary>
-    /// Result of a local radar-cache lookup for an incoming server interdict signal (#335 phase 1).
+    /// Result of a local radar-cache lookup for an incoming server interdict signal.
     /// <see cref="FilterInput"/> is null when the army is not (yet) present locally.
     /// </summary>
     public sealed record LocalArmyLookupResult
@@ -74,7 +74,7 @@ namespace GothBot.Core.Radar
     }
 
     /// <summary>
-    /// Pure local-observation receiver for #335 phase 1. The server only nominates; dispatch is
+    /// Pure local-observation receiver for server interdict signals. The server only nominates; dispatch is
     /// allowed only after this same-client evaluation of locally observed army state and the radar
     /// filter. No network, XML, or win state is involved here.
     /// </summary>

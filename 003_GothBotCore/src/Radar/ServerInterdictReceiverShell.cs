@@ -5,7 +5,7 @@
 namespace GothBot.Core.Radar
 {
     /// <summary>
-    /// #335 phase 1 glue: on dispatch ONLY, invoke the local interdict execution path
+    /// Glue: on dispatch ONLY, invoke the local interdict execution path
     /// (<see cref="IServerInterdictExecutionActions"/>). Returns the receiver decision.
     /// </summary>
     public static class ServerInterdictReceiverShell

@@ -9,7 +9,7 @@ using System.Linq;
 namespace GothBot.Core.Radar
 {
     /// <summary>
-    /// Client-side auto-interdict PUT body (#335 phase 1). Every listed village id is sent.
+    /// Client-side auto-interdict PUT body. Every listed village id is sent.
     /// </summary>
     public static class ServerInterdictRegistration
     {
@@ -22,8 +22,7 @@ namespace GothBot.Core.Radar
 
             // A null collection yields an empty list; otherwise the ids are copied in order, with
             // duplicates kept.
-            var list = configuredVillageIds?.ToList() ?? new List<int>();
-            return list;
+            return configuredVillageIds?.ToList() ?? new List<int>();
         }
     }
 }
