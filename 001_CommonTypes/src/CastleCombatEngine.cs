@@ -821,7 +821,7 @@ namespace CommonTypes
                 bombard.turretClock = 6;
                 return;
             }
-            targets.Sort(cc);
+            targets.Sort(compareBombardTargets);
             RockMissile rock = startMissileMotion(bombard.xPos, bombard.yPos, targets[0].troop.xPos, targets[0].troop.yPos, false);
             rock.bombard = true;
             bombard.turretClock = BOMBARD_FIRE_RATE;

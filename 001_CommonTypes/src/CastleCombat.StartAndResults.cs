@@ -570,7 +570,7 @@ namespace CommonTypes {
                             }
                         }
                     }
-                    defenderList.Sort(defenderComparerComparer);
+                    defenderList.Sort(defenderComparer);
                 }
 
                 // Random walk...
@@ -634,20 +634,20 @@ namespace CommonTypes {
                 combatRand.Next(100);
                 if (ballistaList.Count > 0) {
                     // First randomise them so start frame varies.
-                    ballistaList.Sort(buildingComparerComparer);
+                    ballistaList.Sort(buildingComparer);
                     foreach (BattleBuilding x in ballistaList) {
                         x.turretClock = combatRand.Next(100);
                     }
                 }
                 if (bombardList.Count > 0) {
-                    bombardList.Sort(buildingComparerComparer);
+                    bombardList.Sort(buildingComparer);
                     foreach (BattleBuilding x in bombardList) {
                         // Bombards start between 135 and 269 ticks, so none fire straight away.
                         x.turretClock = combatRand.Next(135) + 135;
                     }
                 }
                 if (turretList.Count > 0) {
-                    turretList.Sort(buildingComparerComparer);
+                    turretList.Sort(buildingComparer);
                     foreach (BattleBuilding x in turretList) {
                         x.turretClock = combatRand.Next(DEFAULT_TROOP_MOVE_SPEED) ;
                     }

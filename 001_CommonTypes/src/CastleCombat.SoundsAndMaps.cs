@@ -501,8 +501,8 @@ namespace CommonTypes
 
 		}
 
-		DefenderComparer defenderComparerComparer = new DefenderComparer();
-		BuildingComparer buildingComparerComparer = new BuildingComparer();
+		DefenderComparer defenderComparer = new DefenderComparer();
+		BuildingComparer buildingComparer = new BuildingComparer();
 
 		List<tempCatapultData> cataTargData = new List<tempCatapultData>();
 		
@@ -525,33 +525,7 @@ namespace CommonTypes
 		/// Orders by dist, then xPos, then yPos, so equal distances still sort in a repeatable
 		/// order.
 		/// </summary>
-		private static int cc(CastleCombat.BombardTarget p1, CastleCombat.BombardTarget p2)
-		{
-			if (p1.dist != p2.dist)
-			{
-				return p1.dist.CompareTo(p2.dist);
-			}
-			if (p1.troop.xPos != p2.troop.xPos)
-			{
-				return p1.troop.xPos.CompareTo(p2.troop.xPos);
-			}
-			return p1.troop.yPos.CompareTo(p2.troop.yPos);
-		}
-
-		private static int ca(CastleCombat.BombardTarget p1, CastleCombat.BombardTarget p2)
-		{
-			if (p1.dist != p2.dist)
-			{
-				return p1.dist.CompareTo(p2.dist);
-			}
-			if (p1.troop.xPos != p2.troop.xPos)
-			{
-				return p1.troop.xPos.CompareTo(p2.troop.xPos);
-			}
-			return p1.troop.yPos.CompareTo(p2.troop.yPos);
-		}
-
-		private static int cb(CastleCombat.BombardTarget p1, CastleCombat.BombardTarget p2)
+		private static int compareBombardTargets(BombardTarget p1, BombardTarget p2)
 		{
 			if (p1.dist != p2.dist)
 			{
