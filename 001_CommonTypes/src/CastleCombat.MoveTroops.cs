@@ -173,7 +173,7 @@ namespace CommonTypes
 					}
 					// Any attacker that is not type 94 keeps the battle alive. If only type-94
 					// units remain, the defender wins below.
-					if (attacker.elementType != 94)
+					if (attacker.elementType != CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT)
 					{
 						nonCatapultAttackerLeft = true;
 					}
@@ -215,7 +215,7 @@ namespace CommonTypes
 						this.reportClock--;
 					}
 					byte elementType = attacker.elementType;
-					if (elementType == 78)
+					if (elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT)
 					{
 						knightAmongAttackers = true;
 					}
@@ -235,7 +235,7 @@ namespace CommonTypes
 						// clamped at 0.
 						if (this.TickValue % 10 == 0 && attacker.captainsHealAnimClock > 0 && attacker.damage > 0f)
 						{
-							if (attacker.elementType == 101)
+							if (attacker.elementType == CastlesCommon.CASTLE_UNIT_CAPTAIN_RALLYING_CRY)
 							{
 								attacker.damage -= this.getUnitMaxDamage(attacker.elementType) / 10;
 							}
@@ -255,7 +255,7 @@ namespace CommonTypes
 					if (this.treasureList.Count > 0 && this.battleTreasureCastlePieceHit < 0L)
 					{
 						int pieceUnderTroop = this.castleLayout.map[attacker.xPos, attacker.yPos];
-						if (pieceUnderTroop == 46 || pieceUnderTroop == 45)
+						if (pieceUnderTroop == CastlesCommon.CASTLE_PIECE_STATUE || pieceUnderTroop == CastlesCommon.CASTLE_PIECE_CHEST)
 						{
 							this.battleEnded = true;
 							this.battleTreasureCastlePieceHit = this.castleLayout.elemMap[attacker.xPos, attacker.yPos];
@@ -297,7 +297,7 @@ namespace CommonTypes
 								{
 									// A type-36 pit hurts the troop if it is still closed, or if
 									// it is open and its ending tick has not yet passed.
-									if (pit.elementID == elementIdUnderTroop && pit.elementType == 36 && (!pit.openPit || this.TickValue < pit.endingTick))
+									if (pit.elementID == elementIdUnderTroop && pit.elementType == CastlesCommon.CASTLE_PIECE_PIT && (!pit.openPit || this.TickValue < pit.endingTick))
 									{
 										attacker.damage += this.worldData.Castle_Pit_Damage;
 										attacker.onPit = true;
@@ -398,26 +398,26 @@ namespace CommonTypes
 									int targetElementType = this.castleLayout.getElementType(attacker.otherX, attacker.otherY);
 									// Types 93 and 91 deal double and 1.5x damage respectively
 									// against element types 21, 33, 39 and 40.
-									if (attacker.elementType == 93)
+									if (attacker.elementType == CastlesCommon.CASTLE_UNIT_ATTACKER_PIKEMAN)
 									{
 										switch (targetElementType)
 										{
-										case 21:
-										case 33:
-										case 39:
-										case 40:
+										case CastlesCommon.CASTLE_PIECE_WOOD_TOWER1:
+										case CastlesCommon.CASTLE_PIECE_WOOD_WALL:
+										case CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_NS:
+										case CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_EW:
 											damageToDo *= 2f;
 											break;
 										}
 									}
-									else if (attacker.elementType == 91)
+									else if (attacker.elementType == CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN)
 									{
 										switch (targetElementType)
 										{
-										case 21:
-										case 33:
-										case 39:
-										case 40:
+										case CastlesCommon.CASTLE_PIECE_WOOD_TOWER1:
+										case CastlesCommon.CASTLE_PIECE_WOOD_WALL:
+										case CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_NS:
+										case CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_EW:
 											damageToDo *= 1.5f;
 											break;
 										}
@@ -522,21 +522,21 @@ namespace CommonTypes
 												{
 													switch (defenderElement.elementType)
 													{
-													case 70:
+													case CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT:
 														this.numReinforcementPeasantsKilled++;
 														break;
-													case 71:
+													case CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN:
 														this.numReinforcementSwordsmenKilled++;
 														break;
-													case 72:
+													case CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER:
 														this.numReinforcementArchersKilled++;
 														break;
-													case 73:
+													case CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN:
 														this.numReinforcementPikemenKilled++;
 														break;
 													}
 												}
-												if (defenderElement.elementType == 78 || defenderElement.elementID >= this.baseSallyForthElemID)
+												if (defenderElement.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || defenderElement.elementID >= this.baseSallyForthElemID)
 												{
 													this.castleElementsDestroyedNOT.Add(defenderElement.elementID);
 												}
@@ -566,14 +566,14 @@ namespace CommonTypes
 							centreReached = true;
 							this.troopsReachedCentre = true;
 						}
-						if (attacker.elementType == 92)
+						if (attacker.elementType == CastlesCommon.CASTLE_UNIT_ATTACKER_ARCHER)
 						{
 							if (!this.stopAllFighting && !attacker.pillageCarry && this.findAttackingArcherMissileTarget(attacker))
 							{
 								continue;
 							}
 						}
-						else if (attacker.elementType == 94)
+						else if (attacker.elementType == CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT)
 						{
 							// A catapult fires when it has a target and fighting is allowed,
 							// except while leaving a pillage. Its cooldown is
@@ -649,7 +649,7 @@ namespace CommonTypes
 			{
 				// Oil pots (type 75) do not move. runOilPotCheck returns true once the pot is used
 				// up, and it is then removed after the turret step.
-				if (defender.elementType == 75)
+				if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_OIL)
 				{
 					if (this.runOilPotCheck(defender))
 					{
@@ -749,7 +749,7 @@ namespace CommonTypes
 							defender.moving = false;
 							// A pikeman's block recharges by one tick while it is idle, up to
 							// Castle_Pikeman_BlockRechargeTime.
-							if (defender.elementType == 73 && defender.blockClock < this.worldData.Castle_Pikeman_BlockRechargeTime)
+							if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN && defender.blockClock < this.worldData.Castle_Pikeman_BlockRechargeTime)
 							{
 								defender.blockClock++;
 							}
@@ -762,7 +762,7 @@ namespace CommonTypes
 							switch (defenderPathResult)
 							{
 							case 1:
-								if (defender.elementType == 72)
+								if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER)
 								{
 									if (!this.stopAllFighting && this.findDefendingArcherMissileTarget(defender))
 									{
@@ -771,7 +771,7 @@ namespace CommonTypes
 								}
 								else if (defender.aggressiveDefender)
 								{
-									if (defender.elementType == 78 || defender.elementID >= this.baseSallyForthElemID)
+									if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || defender.elementID >= this.baseSallyForthElemID)
 									{
 										this.findKnightMoveTarget(defender);
 									}
@@ -782,7 +782,7 @@ namespace CommonTypes
 								}
 								break;
 							case 2:
-								if (defender.elementType == 72)
+								if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER)
 								{
 									if (!this.stopAllFighting && this.findDefendingArcherMissileTarget(defender))
 									{
@@ -791,7 +791,7 @@ namespace CommonTypes
 								}
 								else if (defender.aggressiveDefender)
 								{
-									if (defender.elementType == 78 || defender.elementID >= this.baseSallyForthElemID)
+									if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || defender.elementID >= this.baseSallyForthElemID)
 									{
 										this.findKnightMoveTarget(defender);
 									}
@@ -806,14 +806,14 @@ namespace CommonTypes
 								defender.currentRoute = null;
 								// A fully charged pikeman that attacks also blocks its target and
 								// spends the whole charge.
-								if (defender.elementType == 73 && defender.blockClock >= this.worldData.Castle_Pikeman_BlockRechargeTime)
+								if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN && defender.blockClock >= this.worldData.Castle_Pikeman_BlockRechargeTime)
 								{
 									defender.blockClock = 0;
 									this.blockTroop(defenderNextX, defenderNextY);
 								}
 								break;
 							case 4:
-								if (defender.elementType == 72)
+								if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER)
 								{
 									if (!this.stopAllFighting && this.findDefendingArcherMissileTarget(defender))
 									{
@@ -822,7 +822,7 @@ namespace CommonTypes
 								}
 								else if (defender.aggressiveDefender)
 								{
-									if (defender.elementType == 78 || defender.elementID >= this.baseSallyForthElemID)
+									if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || defender.elementID >= this.baseSallyForthElemID)
 									{
 										this.findKnightMoveTarget(defender);
 									}
@@ -833,7 +833,7 @@ namespace CommonTypes
 								}
 								break;
 							case 5:
-								if (defender.elementType == 72)
+								if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER)
 								{
 									if (!this.stopAllFighting && this.findDefendingArcherMissileTarget(defender))
 									{
@@ -842,7 +842,7 @@ namespace CommonTypes
 								}
 								else if (defender.aggressiveDefender)
 								{
-									if (defender.elementType == 78 || defender.elementID >= this.baseSallyForthElemID)
+									if (defender.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || defender.elementID >= this.baseSallyForthElemID)
 									{
 										this.findKnightMoveTarget(defender);
 									}
@@ -930,21 +930,21 @@ namespace CommonTypes
 						{
 							switch (oilPot.elementType)
 							{
-							case 70:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT:
 								this.numReinforcementPeasantsKilled++;
 								break;
-							case 71:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN:
 								this.numReinforcementSwordsmenKilled++;
 								break;
-							case 72:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER:
 								this.numReinforcementArchersKilled++;
 								break;
-							case 73:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN:
 								this.numReinforcementPikemenKilled++;
 								break;
 							}
 						}
-						if (oilPot.elementType == 78 || oilPot.elementID >= this.baseSallyForthElemID)
+						if (oilPot.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || oilPot.elementID >= this.baseSallyForthElemID)
 						{
 							this.castleElementsDestroyedNOT.Add(oilPot.elementID);
 						}
@@ -969,13 +969,13 @@ namespace CommonTypes
 						}
 						captainsFired.Add(captain);
 						byte elementType = captain.elementType;
-						if (elementType <= 107)
+						if (elementType <= CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND8)
 						{
-							if (elementType != 101)
+							if (elementType != CastlesCommon.CASTLE_UNIT_CAPTAIN_RALLYING_CRY)
 							{
 								switch (elementType)
 								{
-								case 102:
+								case CastlesCommon.CASTLE_UNIT_CAPTAIN_ARROW_VOLLEY:
 								{
 									int volleyOriginX = 0;
 									int volleyOriginY = 0;
@@ -1063,7 +1063,7 @@ namespace CommonTypes
 									anythingChanged = true;
 									break;
 								}
-								case 103:
+								case CastlesCommon.CASTLE_UNIT_CAPTAIN_CATAPULT_VOLLEY:
 								{
 									int volleyOriginX = 0;
 									int volleyOriginY = 0;
@@ -1123,7 +1123,7 @@ namespace CommonTypes
 									anythingChanged = true;
 									break;
 								}
-								case 104:
+								case CastlesCommon.CASTLE_UNIT_CAPTAIN_BATTLE_CRY:
 									if (this.soundTracking)
 									{
 										this.captainBattleCrySounds.Enqueue(this.TickValue);
@@ -1204,7 +1204,7 @@ namespace CommonTypes
 					if (flyingArrow.arrowTargetTroop == null)
 					{
 						flyingArrow.arrowTargetTroop = (BattleTroop)this.castleLayout.getTroopElement(flyingArrow.targetX, flyingArrow.targetY);
-						if (flyingArrow.arrowTargetTroop == null || flyingArrow.arrowTargetTroop.elementType == 75)
+						if (flyingArrow.arrowTargetTroop == null || flyingArrow.arrowTargetTroop.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_OIL)
 						{
 							continue;
 						}
@@ -1215,7 +1215,7 @@ namespace CommonTypes
 					{
 						flyingArrow.damageToDo *= 0.01f;
 					}
-					if (flyingArrow.arrowTargetTroop.elementType != 73)
+					if (flyingArrow.arrowTargetTroop.elementType != CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN)
 					{
 						flyingArrow.arrowTargetTroop.damage += flyingArrow.damageToDo;
 					}
@@ -1243,19 +1243,19 @@ namespace CommonTypes
 						// added here for the first time.
 						switch (flyingArrow.arrowTargetTroop.elementType)
 						{
-						case 70:
-						case 71:
-						case 72:
-						case 73:
-						case 77:
-						case 78:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_WOLF:
+						case CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT:
 						case 85:
 						case 89:
 							if (!this.castleElementsDestroyed.Contains(flyingArrow.arrowTargetTroop.elementID))
 							{
 								this.castleElementsDestroyed.Add(flyingArrow.arrowTargetTroop.elementID);
 								newlyDestroyed = true;
-								if (flyingArrow.arrowTargetTroop.elementType == 78 || flyingArrow.arrowTargetTroop.elementID >= this.baseSallyForthElemID)
+								if (flyingArrow.arrowTargetTroop.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_KNIGHT || flyingArrow.arrowTargetTroop.elementID >= this.baseSallyForthElemID)
 								{
 									this.castleElementsDestroyedNOT.Add(flyingArrow.arrowTargetTroop.elementID);
 								}
@@ -1266,16 +1266,16 @@ namespace CommonTypes
 						{
 							switch (flyingArrow.arrowTargetTroop.elementType)
 							{
-							case 70:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT:
 								this.numReinforcementPeasantsKilled++;
 								break;
-							case 71:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN:
 								this.numReinforcementSwordsmenKilled++;
 								break;
-							case 72:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER:
 								this.numReinforcementArchersKilled++;
 								break;
-							case 73:
+							case CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN:
 								this.numReinforcementPikemenKilled++;
 								break;
 							}
@@ -1442,7 +1442,7 @@ namespace CommonTypes
 					foreach (BattleTroop candidate in this.attackerList)
 					{
 						bool placed = false;
-						if (candidate.elementType != 94)
+						if (candidate.elementType != CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT)
 						{
 							int distanceSquared = (candidate.xPos - 59) * (candidate.xPos - 59) + (candidate.yPos - 59) * (candidate.yPos - 59);
 							for (int slot = 0; slot < carrierCount; slot++)
@@ -1503,7 +1503,7 @@ namespace CommonTypes
 				{
 					foreach (BattleTroop sallyTroop in this.defenderList)
 					{
-						if (sallyTroop.elementType == 70 && sallyTroop.elementID >= this.baseSallyForthElemID)
+						if (sallyTroop.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT && sallyTroop.elementID >= this.baseSallyForthElemID)
 						{
 							sallyTroop.elementType = 79;
 						}

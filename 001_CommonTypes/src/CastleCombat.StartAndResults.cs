@@ -85,14 +85,14 @@ namespace CommonTypes {
                 knightMapType = 0;
                 lastNumCatapults = -1000;
 
-                // keepLevel is clamped to 1..ARROW_FACE16_NW because it becomes the keep's element
-                // type, and element types in that range are keep types; the turret lookup later
-                // indexes with keepType - 1.
+                // keepLevel is clamped to 1..CASTLE_PIECE_KEEP10 because it becomes the keep's
+                // element type, and element types in that range are keep types; the turret lookup
+                // later indexes with keepType - 1.
                 if (keepLevel < 1) {
                     keepLevel = 1;
                 }
-                if (keepLevel >= ARROW_FACE16_NW) {
-                    keepLevel = ARROW_FACE16_NW;
+                if (keepLevel >= CastlesCommon.CASTLE_PIECE_KEEP10) {
+                    keepLevel = CastlesCommon.CASTLE_PIECE_KEEP10;
                 }
 
                 keepType = keepLevel;
@@ -122,8 +122,8 @@ namespace CommonTypes {
                         if ((x.elementType) < 69) {
                             // Only completed, non-keep buildings are placed; a type-36 building
                             // that already has damage is left out entirely.
-                            if (x.completionTime < nowTime && (x.elementType < 1 || x.elementType > ARROW_FACE16_NW)
-                                && !(x.elementType == 36 && x.damage > 0f)) {
+                            if (x.completionTime < nowTime && (x.elementType < 1 || x.elementType > CastlesCommon.CASTLE_PIECE_KEEP10)
+                                && !(x.elementType == CastlesCommon.CASTLE_PIECE_PIT && x.damage > 0f)) {
                                 BattleBuilding building = new BattleBuilding();
                                 building.completionTime = keep.completionTime;
                                 building.elementID = x.elementID;
@@ -133,7 +133,7 @@ namespace CommonTypes {
                                 building.yPos = x.yPos;
                                 buildingsList.Add(building);
 
-                                if (building.elementType == 36) {
+                                if (building.elementType == CastlesCommon.CASTLE_PIECE_PIT) {
                                     pitList.Add(building);
                                 }
 
@@ -154,7 +154,7 @@ namespace CommonTypes {
                                 else if (building.elementType == 42) {
                                     ballistaList.Add(building);
                                 }
-                                else if (building.elementType == 45 || building.elementType == 46) {
+                                else if (building.elementType == CastlesCommon.CASTLE_PIECE_CHEST || building.elementType == CastlesCommon.CASTLE_PIECE_STATUE) {
                                     treasureList.Add(building);
                                 }
                                 else if (building.elementType == 44) {
@@ -179,49 +179,49 @@ namespace CommonTypes {
                             // is still the fresh empty one, so the test is made against that map.
                             if (x.aggressiveDefender) {
                                 switch(troop.elementType) {
-                                    case 70:
-                                    case 80: {
+                                    case CastlesCommon.CASTLE_UNIT_DEFENDER_PEASANT:
+                                    case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_PEASANT: {
                                         if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                             || (castleLayout.map[troop.xPos, troop.yPos] >= 1
-                                                && castleLayout.map[troop.xPos, troop.yPos] <= ARROW_FACE16_NW)
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 36
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 45
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 46) {
+                                                && castleLayout.map[troop.xPos, troop.yPos] <= CastlesCommon.CASTLE_PIECE_KEEP10)
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_PIT
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_CHEST
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_STATUE) {
                                             troop.aggressiveDefender = true;
                                         } else {
                                             troop.aggressiveDefender = false;
                                         }
                                         break;
                                     }
-                                    case 71:
-                                    case 81: {
+                                    case CastlesCommon.CASTLE_UNIT_DEFENDER_SWORDSMAN:
+                                    case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_SWORDSMAN: {
                                         if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                             || (castleLayout.map[troop.xPos, troop.yPos] >= 1
-                                                && castleLayout.map[troop.xPos, troop.yPos] <= ARROW_FACE16_NW)
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 36
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 45
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 46) {
+                                                && castleLayout.map[troop.xPos, troop.yPos] <= CastlesCommon.CASTLE_PIECE_KEEP10)
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_PIT
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_CHEST
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_STATUE) {
                                             troop.aggressiveDefender = true;
                                         } else {
                                             troop.aggressiveDefender = false;
                                         }
                                         break;
                                     }
-                                    case 73:
-                                    case 82: {
+                                    case CastlesCommon.CASTLE_UNIT_DEFENDER_PIKEMAN:
+                                    case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_PIKEMAN: {
                                         if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                             || (castleLayout.map[troop.xPos, troop.yPos] >= 1
-                                                && castleLayout.map[troop.xPos, troop.yPos] <= ARROW_FACE16_NW)
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 36
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 45
-                                                    || castleLayout.map[troop.xPos, troop.yPos] == 46) {
+                                                && castleLayout.map[troop.xPos, troop.yPos] <= CastlesCommon.CASTLE_PIECE_KEEP10)
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_PIT
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_CHEST
+                                                    || castleLayout.map[troop.xPos, troop.yPos] == CastlesCommon.CASTLE_PIECE_STATUE) {
                                             troop.aggressiveDefender = true;
                                         } else {
                                             troop.aggressiveDefender = false;
                                         }
                                         break;
                                     }
-                                    case 77: {
+                                    case CastlesCommon.CASTLE_UNIT_DEFENDER_WOLF: {
                                         troop.aggressiveDefender = true;
                                         break;
                                     }
@@ -271,7 +271,7 @@ namespace CommonTypes {
                             if (castleMap[castleMapLoop] > 0) {
                                 // Inside the > 0 branch, this only leaves out keep types, since
                                 // the keep was already placed above.
-                                if (castleMap[castleMapLoop] < 1 || castleMap[castleMapLoop] > ARROW_FACE16_NW) {
+                                if (castleMap[castleMapLoop] < 1 || castleMap[castleMapLoop] > CastlesCommon.CASTLE_PIECE_KEEP10) {
                                                                     //	creating regular building
                                     BattleBuilding building = new BattleBuilding();
                                     building.completionTime = keep.completionTime;
@@ -289,11 +289,11 @@ namespace CommonTypes {
 
                                     // As in the element-list pass, a damaged type-36 building is
                                     // left out here; its ID from e1++ is still used up.
-                                    if (building.elementType != 36 || !(building.damage > 0f)) {
+                                    if (building.elementType != CastlesCommon.CASTLE_PIECE_PIT || !(building.damage > 0f)) {
                                         building.xPos = (byte) (castleMapLoop % 118);
                                         building.yPos = (byte) (castleMapLoop / 118);
                                         buildingsList.Add(building);
-                                        if (building.elementType == 36) {
+                                        if (building.elementType == CastlesCommon.CASTLE_PIECE_PIT) {
                                             pitList.Add(building);
                                         }
                                         if (building.elementType == 41) {
@@ -305,7 +305,7 @@ namespace CommonTypes {
                                         else if (building.elementType == 42) {
                                             ballistaList.Add(building);
                                         }
-                                        else if (building.elementType == 45 || building.elementType == 46) {
+                                        else if (building.elementType == CastlesCommon.CASTLE_PIECE_CHEST || building.elementType == CastlesCommon.CASTLE_PIECE_STATUE) {
                                             treasureList.Add(building);
                                         }
                                         else if (building.elementType == 44) {
@@ -341,12 +341,12 @@ namespace CommonTypes {
                                     // base type and then pass the same tile test as above.
                                     if (troop.elementType >= 80) {
                                         switch (troop.elementType) {
-                                            case 80: {
+                                            case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_PEASANT: {
                                                 troop.elementType = 70;
                                                 if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                                     || (castleLayout.map[troop.xPos, troop.yPos] >= 1
                                                         && castleLayout.map[troop.xPos, troop.yPos]
-                                                            <= ARROW_FACE16_NW)
+                                                            <= CastlesCommon.CASTLE_PIECE_KEEP10)
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
                                                                     == 36
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
@@ -359,12 +359,12 @@ namespace CommonTypes {
                                                 }
                                                 break;
                                             }
-                                            case 81: {
+                                            case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_SWORDSMAN: {
                                                 troop.elementType = 71;
                                                 if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                                     || (castleLayout.map[troop.xPos, troop.yPos] >= 1
                                                         && castleLayout.map[troop.xPos, troop.yPos]
-                                                            <= ARROW_FACE16_NW)
+                                                            <= CastlesCommon.CASTLE_PIECE_KEEP10)
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
                                                                     == 36
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
@@ -377,12 +377,12 @@ namespace CommonTypes {
                                                 }
                                                 break;
                                             }
-                                            case 82: {
+                                            case CastlesCommon.CASTLE_UNIT_AGGRESSIVEDEFENDER_PIKEMAN: {
                                                 troop.elementType = 73;
                                                 if (castleLayout.map[troop.xPos, troop.yPos] == 0
                                                     || (castleLayout.map[troop.xPos, troop.yPos] >= 1
                                                         && castleLayout.map[troop.xPos, troop.yPos]
-                                                            <= ARROW_FACE16_NW)
+                                                            <= CastlesCommon.CASTLE_PIECE_KEEP10)
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
                                                                     == 36
                                                                 || castleLayout.map[troop.xPos, troop.yPos]
@@ -397,7 +397,7 @@ namespace CommonTypes {
                                             }
                                         }
                                     }
-                                    else if (troop.elementType == 77) {
+                                    else if (troop.elementType == CastlesCommon.CASTLE_UNIT_DEFENDER_WOLF) {
                                         troop.aggressiveDefender = true;
                                     }
 
@@ -439,21 +439,21 @@ namespace CommonTypes {
                             for (int i = 0; i < (118 * 118); i++) {
                                 if (attackerTroopMap[i] > 0) {
                                     switch (attackerTroopMap[i]) {
-                                        case 94: {
+                                        case CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT: {
                                             numCatapults += 1;
                                             break;
                                         }
-                                        case 100:
-                                        case 101:
-                                        case 104:
-                                        case 105:
-                                        case 106:
-                                        case 107: {
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_DELAY:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_RALLYING_CRY:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_BATTLE_CRY:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND6:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND7:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND8: {
                                             numCaptains += 1;
                                             break;
                                         }
-                                        case 102:
-                                        case 103: {
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_ARROW_VOLLEY:
+                                        case CastlesCommon.CASTLE_UNIT_CAPTAIN_CATAPULT_VOLLEY: {
                                             numCaptains += 1;
                                             numCatapults += 1;
                                             break;
@@ -512,7 +512,7 @@ namespace CommonTypes {
                                     }
                                 }
 
-                                if (troop.elementType == 94) {
+                                if (troop.elementType == CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT) {
                                     // -1 means no target; it is kept when no trailer record
                                     // matches the catapult's tile.
                                     troop.otherX = -1;
@@ -565,7 +565,7 @@ namespace CommonTypes {
                     // sort, this only happens when there are at least two defenders.
                     if (banditCamp) {
                         foreach (BattleTroop d in defenderList) {
-                            if (d.elementType != 72) {
+                            if (d.elementType != CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER) {
                                 d.aggressiveDefending = true;
                             }
                         }
@@ -577,22 +577,22 @@ namespace CommonTypes {
                 if (attackerList.Count > 1) {
                     foreach (BattleTroop a in attackerList) {
                         switch (a.elementType) {
-                            case 90: {
+                            case CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT: {
                                 a.walkAnimOffset = combatRand.Next(16);
                                 break;
                             }
-                            case 91: {
+                            case CastlesCommon.CASTLE_UNIT_ATTACKER_SWORDSMAN: {
                                 a.walkAnimOffset = 0;
                                 break;
                             }
-                            case 100:
-                            case 101:
-                            case 102:
-                            case 103:
-                            case 104:
-                            case 105:
-                            case 106:
-                            case 107: {
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_DELAY:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_RALLYING_CRY:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_ARROW_VOLLEY:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_CATAPULT_VOLLEY:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_BATTLE_CRY:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND6:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND7:
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_COMMAND8: {
                                 a.walkAnimOffset = 0;
                                 break;
                             }
@@ -649,7 +649,7 @@ namespace CommonTypes {
                 if (turretList.Count > 0) {
                     turretList.Sort(buildingComparer);
                     foreach (BattleBuilding x in turretList) {
-                        x.turretClock = combatRand.Next(DEFAULT_TROOP_MOVE_SPEED) ;
+                        x.turretClock = combatRand.Next(20) ;
                     }
                 }
 
@@ -666,16 +666,16 @@ namespace CommonTypes {
                 foreach(BattleTroop x in attackerList) {
                     if (x.elementType >= 100 && x.elementType <= 109) {
                         // The anim frames start at offset of 100.
-                        if (x.elementType != 100) {
+                        if (x.elementType != CastlesCommon.CASTLE_UNIT_CAPTAIN_DELAY) {
                             captainsList.Add(x);
                         }
                         switch (x.elementType) {
-                            case 100: {
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_DELAY: {
                                 if (soundTracking) {
                                     captainDelaySounds.Enqueue(TickValue);
                                 }
                                 foreach (BattleTroop y in attackerList) {
-                                    if (y.elementType != 94) { // Not catapult.
+                                    if (y.elementType != CastlesCommon.CASTLE_UNIT_ATTACKER_CATAPULT) { // Not catapult.
                                         // Non-catapult attackers strictly within 5 tiles (squared
                                         // distance under 25) of a type-100 captain take its timer
                                         // as their move delay.
@@ -689,13 +689,13 @@ namespace CommonTypes {
                                 }
                                 break;
                             }
-                            case 103: {
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_CATAPULT_VOLLEY: {
                                 // Types 103 and 102 wait their own captain timer plus a further
                                 // 150 and 90 ticks.
                                 x.moveTimeDelay = x.captainsTimerTicks + 150;
                                 break;
                             }
-                            case 102: {
+                            case CastlesCommon.CASTLE_UNIT_CAPTAIN_ARROW_VOLLEY: {
                                 x.moveTimeDelay = x.captainsTimerTicks + 90;
                                 break;
                             }
@@ -704,7 +704,7 @@ namespace CommonTypes {
                 }
 
                 //	loading pillage values
-                reportClock = ARROW_FACE16_NW * worldData.ScoutReportClockBase ;
+                reportClock = 10 * worldData.ScoutReportClockBase ;
                 reportClockMax = reportClock;
 
                 // Only one mode is chosen, in the order pillage, ransack, raid. Each mode's clock
