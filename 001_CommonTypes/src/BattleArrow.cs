@@ -47,7 +47,7 @@ namespace CommonTypes
 		{
 			if (arrowTargetTroop != null)
 			{
-				this.initArrow(castleCombat, (int)arrowTargetTroop.xPos, (int)arrowTargetTroop.yPos);
+				this.initArrow(castleCombat, arrowTargetTroop.xPos, arrowTargetTroop.yPos);
 			}
 		}
 		

@@ -99,8 +99,7 @@ namespace CommonTypes
 		{
 			float n = this.moveTime;
 			float d = this.moveMaxTime + 1;
-			float ratio = (d - n) / d;
-			return ratio;
+			return (d - n) / d;
 		}
 
 		/// <summary>

@@ -110,9 +110,9 @@ namespace CommonTypes {
                 keep.yPos = 59;
                 buildingsList.Add(keep);
 
-                // e1 tracks the highest element ID seen so far; new elements from the compressed
-                // maps take IDs after it so they cannot collide with the listed elements.
-                long e1 = 1L;
+                // nextElementID tracks the highest element ID seen so far; new elements from the
+                // compressed maps take IDs after it so they cannot collide with the listed elements.
+                long nextElementID = 1L;
 
                 // Build defender stuff from the defender layout first.
                 if (castleElements != null) {
@@ -137,8 +137,8 @@ namespace CommonTypes {
                                     pitList.Add(building);
                                 }
 
-                                if (building.elementID > e1) {
-                                    e1 = building.elementID;
+                                if (building.elementID > nextElementID) {
+                                    nextElementID = building.elementID;
                                 }
                                 if (building.elementType == 41) {
                                     turretList.Add(building);
@@ -247,14 +247,14 @@ namespace CommonTypes {
 
                             defenderList.Add(troop);
 
-                            if (troop.elementID > e1) {
-                                e1 = troop.elementID;
+                            if (troop.elementID > nextElementID) {
+                                nextElementID = troop.elementID;
                             }
                         }
                     }
-                    // After the list pass, e1 moves one past the highest ID seen, so it is the
-                    // next free ID.
-                    e1 += 1L;
+                    // After the list pass, nextElementID moves one past the highest ID seen, so it is
+                    // the next free ID.
+                    nextElementID += 1L;
                 }
 
                 {
@@ -275,7 +275,7 @@ namespace CommonTypes {
                                                                     //	creating regular building
                                     BattleBuilding building = new BattleBuilding();
                                     building.completionTime = keep.completionTime;
-                                    building.elementID = e1++;
+                                    building.elementID = nextElementID++;
                                     building.elementType = castleMap[castleMapLoop];
                                     // Check this giant array for bonus damage data (byte values from 50-100 probably but should not rely on this).
                                     if (castleDamageMap != null) {
@@ -288,7 +288,7 @@ namespace CommonTypes {
                                     }
 
                                     // As in the element-list pass, a damaged type-36 building is
-                                    // left out here; its ID from e1++ is still used up.
+                                    // left out here; its ID from nextElementID++ is still used up.
                                     if (building.elementType != CastlesCommon.CASTLE_PIECE_PIT || !(building.damage > 0f)) {
                                         building.xPos = (byte) (castleMapLoop % 118);
                                         building.yPos = (byte) (castleMapLoop / 118);
@@ -330,7 +330,7 @@ namespace CommonTypes {
                                     BattleTroop troop = new BattleTroop();
                                     troop.defender = true;
                                     troop.completionTime = keep.completionTime;
-                                    troop.elementID = e1++;
+                                    troop.elementID = nextElementID++;
                                     troop.damage = 0.0f;
                                     troop.homeX = troop.xPos = (byte) (faceLoop % 118);
                                     troop.homeY = troop.yPos = (byte) (faceLoop / 118);
@@ -493,7 +493,7 @@ namespace CommonTypes {
                                 BattleTroop troop = new BattleTroop();
                                 troop.defender = false;
                                 troop.completionTime = keep.completionTime;
-                                troop.elementID = e1++;
+                                troop.elementID = nextElementID++;
                                 troop.elementType = attackerTroopMap[faceLoop];
                                 troop.damage = 0.0f;
                                 troop.xPos = (byte) (faceLoop % 118);
@@ -748,7 +748,7 @@ namespace CommonTypes {
 
                 // Sally-forth IDs start 10000 past the next free ID, leaving a gap for elements
                 // made during the battle.
-                sallyForthElemID = e1 + 10000L;
+                sallyForthElemID = nextElementID + 10000L;
                 baseSallyForthElemID = sallyForthElemID;
 
                 initSallyForth();

@@ -245,7 +245,7 @@ namespace CommonTypes
 
         public static bool validatePlacement(CastleElement element)
         {
-            return validatePlacement((int)element.elementType, (int)element.xPos, (int)element.yPos);
+            return validatePlacement(element.elementType, element.xPos, element.yPos);
         }
 
         /// <summary>
@@ -522,7 +522,7 @@ namespace CommonTypes
         // Returns seconds for construction
         public static double calcConstrTime(WorldData worldData, CastleElement element, int constructionResearchLevel, bool isCapital, CardData cardData)
         {
-            return calcConstrTime(worldData, (int)element.elementType, constructionResearchLevel, isCapital, cardData); 
+            return calcConstrTime(worldData, element.elementType, constructionResearchLevel, isCapital, cardData); 
         }
         /// <summary>
         /// constructionResearchLevel indexes the research time tables directly and must be a valid

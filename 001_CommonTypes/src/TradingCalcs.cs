@@ -51,10 +51,9 @@ namespace CommonTypes
 			double a = 1.5;
 			int initConst2 = 1000;
 			int building_setLevel = worldData.traderCarryingLevels[buildingType];
-			double aa = (double)a;
 			double bb = 1.0 / initConst2;
 			double c = 0.0 - (double)storedLevel / (double)building_setLevel;
-			double exp = System.Math.Ceiling( ( System.Math.Sqrt( aa * aa - 4.0 * bb * c ) - aa ) / ( 2.0 * bb ) );
+			double exp = System.Math.Ceiling( ( System.Math.Sqrt( a * a - 4.0 * bb * c ) - a ) / ( 2.0 * bb ) );
 			int cost = 301 - (int)exp;
 			if ( cost < 2 )
 			{
@@ -83,33 +82,33 @@ namespace CommonTypes
 		{
 			double s = 1.0;
 			int d = 1;
-			int randClass = worldData.traderCarryingLevels[buildingType];
-			if ( randClass >= 1000 )
+			int carryingLevel = worldData.traderCarryingLevels[buildingType];
+			if ( carryingLevel >= 1000 )
 			{
 				s = worldData.TradingPost_1000_Scalar / 10.0;
 				d = worldData.TradingPost_1000_Divider;
 			}
-			else if ( randClass >= 500 )
+			else if ( carryingLevel >= 500 )
 			{
 				s = worldData.TradingPost_500_Scalar / 10.0;
 				d = worldData.TradingPost_500_Divider;
 			}
-			else if ( randClass >= 100 )
+			else if ( carryingLevel >= 100 )
 			{
 				s = worldData.TradingPost_100_Scalar / 10.0;
 				d = worldData.TradingPost_100_Divider;
 			}
-			else if ( randClass >= 50 )
+			else if ( carryingLevel >= 50 )
 			{
 				s = worldData.TradingPost_50_Scalar / 10.0;
 				d = worldData.TradingPost_50_Divider;
 			}
-			else if ( randClass >= 20 )
+			else if ( carryingLevel >= 20 )
 			{
 				s = worldData.TradingPost_20_Scalar / 10.0;
 				d = worldData.TradingPost_20_Divider;
 			}
-			else if ( randClass >= 10 )
+			else if ( carryingLevel >= 10 )
 			{
 				s = worldData.TradingPost_10_Scalar / 10.0;
 				d = worldData.TradingPost_10_Divider;
@@ -120,7 +119,7 @@ namespace CommonTypes
 				d = worldData.TradingPost_1_Divider;
 			}
 			double f = 1000;
-			return (int)( ( (double)s * f + f * f / d ) * randClass );
+			return (int)( ( s * f + f * f / d ) * carryingLevel );
 		}
 
 		public static int calcSellCost( WorldData worldData, int storedLevel, int buildingType )

@@ -1,5 +1,3 @@
-using System.Net.Sockets;
-
 using System;
 
 
@@ -56,7 +54,7 @@ namespace CommonTypes
             // Resources donated divided by one trader's capacity for that resource, e.g. 500
             // resources at a carrying level of 100 gives 5.0. A carrying level of 0 yields
             // infinity or NaN here, not an exception, since this is double division.
-            fData1 = (double)data4 / (double)carryingLevel;
+            fData1 = data4 / carryingLevel;
 
             // 2 days
             expiryTimeHours = 2 * 24;
@@ -99,7 +97,7 @@ namespace CommonTypes
 
             // TraderCarryingLevels
             double carryingLevel = worldData.traderCarryingLevels[pResourceType];
-            fData1 = (double)data4 / (double)carryingLevel;
+            fData1 = data4 / carryingLevel;
 
             // 1 day
             expiryTimeHours = 24;
