@@ -266,8 +266,8 @@ namespace CommonTypes
                 if (elementType == CASTLE_PIECE_TUNNEL)
                 {
                     // Check for walls
-                    if (xPos >= CASTLE_PIECE_WOOD_WALL && xPos < CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1 &&
-                        yPos >= CASTLE_PIECE_WOOD_WALL && yPos < CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1)
+                    if (xPos >= 33 && xPos < 85 &&
+                        yPos >= 33 && yPos < 85)
                     {
                         // It's on the top of the wall
                         return false;
@@ -276,7 +276,7 @@ namespace CommonTypes
                 else
                 {
                     // We know this is a solid object.
-                    if (xPos < CASTLE_PIECE_WOOD_WALL || yPos < CASTLE_PIECE_WOOD_WALL)
+                    if (xPos < 33 || yPos < 33)
                     {
                         return false;
                     }
@@ -284,8 +284,8 @@ namespace CommonTypes
                     // The far edge is corner plus size minus one. Example: a size-3 piece with its
                     // corner at 82 covers 82 to 84 and passes; with its corner at 83 it reaches 85
                     // and fails.
-                    if (xPos + (pieceSize - 1) >= CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1 ||
-                        yPos + (pieceSize - 1) >= CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1)
+                    if (xPos + (pieceSize - 1) >= 85 ||
+                        yPos + (pieceSize - 1) >= 85)
                     {
                         return false;
                     }
@@ -297,9 +297,8 @@ namespace CommonTypes
                         for (int yy = yPos; yy < yPos + pieceSize; yy++)
                         {
 
-                            // Solid pieces may not touch any cell in 55..62 on both axes (55 comes
-                            // from CASTLE_PIECE_ROCK_MEDIUM_1).
-                            if (xx >= CASTLE_PIECE_ROCK_MEDIUM_1 && yy >= CASTLE_PIECE_ROCK_MEDIUM_1 &&
+                            // Solid pieces may not touch any cell in 55..62 on both axes.
+                            if (xx >= 55 && yy >= 55 &&
                                 xx < 63 &&
                                 yy < 63)
                             {
@@ -313,13 +312,13 @@ namespace CommonTypes
             else
             {
                 // We know this is a solid object.
-                if (xPos < CASTLE_PIECE_WOOD_WALL || yPos < CASTLE_PIECE_WOOD_WALL)
+                if (xPos < 33 || yPos < 33)
                 {
                     return false;
                 }
 
-                if( xPos + (pieceSize-1) >= CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1 || 
-                    yPos + (pieceSize-1) >= CASTLE_UNIT_DEFENDER_CAPTAIN_COMMAND1 )
+                if( xPos + (pieceSize-1) >= 85 || 
+                    yPos + (pieceSize-1) >= 85 )
                 {
                     return false;
                 }
@@ -327,12 +326,12 @@ namespace CommonTypes
                 // Troops are barred from the block 56..61 on both axes, which is smaller than the
                 // 55..62 block that pieces cannot touch. This leaves a ring where troops may stand
                 // but pieces may not.
-                if (xPos >= CASTLE_PIECE_ROCK_MEDIUM_2 && yPos >= CASTLE_PIECE_ROCK_MEDIUM_2 &&
-                    xPos < CASTLE_PIECE_GUARD_HOUSE_4_GFXONLY && yPos < CASTLE_PIECE_GUARD_HOUSE_4_GFXONLY)
+                if (xPos >= 56 && yPos >= 56 &&
+                    xPos < 62 && yPos < 62)
                 {
                     // Allows troops to be on the rock formation
                     // Unless the rock formation is the castle jetty
-                    if ((yPos != 58) || (xPos < CASTLE_PIECE_ROCK_MEDIUM_2 || xPos > 59) )
+                    if ((yPos != 58) || (xPos < 56 || xPos > 59) )
                     {
                         if ((yPos != 59) || (xPos < 58 || xPos > 59))
                         {
