@@ -9,7 +9,7 @@ namespace CommonTypes.Tests
     // Builds small castles and armies as the game hands them to CastleCombat.
     static class BattleSetup
     {
-        public const int Grid = 118;
+        public const int Grid = CastlesCommon.GRIDSIZE;
 
         public static WorldData World() => new WorldData
         {

@@ -97,12 +97,13 @@ namespace CommonTypes.Tests
         [Fact]
         public void CastleMapRoundTripsAndCorruptDataGivesBlankMap()
         {
-            byte[] map = new byte[118 * 118];
-            map[5] = 34; map[6] = 34; map[13000] = 11;
+            byte[] map = new byte[CastlesCommon.GRIDSIZE * CastlesCommon.GRIDSIZE];
+            map[5] = CastlesCommon.CASTLE_PIECE_STONE_WALL; map[6] = CastlesCommon.CASTLE_PIECE_STONE_WALL;
+            map[13000] = CastlesCommon.CASTLE_PIECE_STONE_TOWER1;
             byte[] packed = CastlesCommon.compressCastleData(map);
             Assert.True(packed.Length < map.Length);
             Assert.Equal(map, CastlesCommon.decompressCastleData(packed));
-            Assert.Equal(new byte[118 * 118], CastlesCommon.decompressCastleData(new byte[] { 5, 5 }));
+            Assert.Equal(new byte[CastlesCommon.GRIDSIZE * CastlesCommon.GRIDSIZE], CastlesCommon.decompressCastleData(new byte[] { 5, 5 }));
             byte[] raw = { 1, 1, 1, 1, 2, 3, 3 };
             Assert.Equal(raw, RLECompress.DecodeData(RLECompress.EncodeData(raw)));
             Assert.Equal(new byte[] { 7 }, RLECompress.DecodeData(RLECompress.EncodeData(new byte[] { 7 })));
