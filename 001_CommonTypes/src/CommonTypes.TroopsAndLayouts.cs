@@ -258,16 +258,16 @@ namespace CommonTypes
         public Point findClosestTree (Point from)
         {
             if (treeLocationArray == null) {
-                List<RPCPoint> list = new List<RPCPoint> ();
+                List<RPCPoint> trees = new List<RPCPoint> ();
                 for (int r = 0; r < VILLAGE_MAP_HEIGHT; r++) {
                     for (int c = 0; c < VILLAGE_MAP_WIDTH; c++) {
                         if ((mapData [r] [c] & 1) != 0) {
                             RPCPoint pos = new RPCPoint (c, r);
-                            list.Add (pos);
+                            trees.Add (pos);
                         }
                     }
                 }
-                treeLocationArray = list.ToArray ();
+                treeLocationArray = trees.ToArray ();
             }
             int tkey = -1;
             // Trees whose squared distance is 1000000 or more are never chosen. On ties the
@@ -641,16 +641,16 @@ namespace CommonTypes
         public Point findClosestTree (Point from)
         {
             if (treeLocationArray == null) {
-                List<Point> list = new List<Point> ();
+                List<Point> trees = new List<Point> ();
                 for (int r = 0; r < VILLAGE_MAP_HEIGHT; r++) {
                     for (int c = 0; c < VILLAGE_MAP_WIDTH; c++) {
                         if ((mapData [r] [c] & 1) != 0) {
                             Point pos = new Point (c, r);
-                            list.Add (pos);
+                            trees.Add (pos);
                         }
                     }
                 }
-                treeLocationArray = list.ToArray ();
+                treeLocationArray = trees.ToArray ();
             }
             int tkey = -1;
             int min = 1000000;

@@ -593,35 +593,35 @@ namespace CommonTypes
 		/// </summary>
 		public static System.Drawing.Imaging.ColorMap[] getColourMap(int colour1, int colour2, int colour3, int colour4, int alpha)
 		{
-			List<System.Drawing.Imaging.ColorMap> list = new List<System.Drawing.Imaging.ColorMap>();
+			List<System.Drawing.Imaging.ColorMap> colourMaps = new List<System.Drawing.Imaging.ColorMap>();
             System.Drawing.Imaging.ColorMap cm1 = new System.Drawing.Imaging.ColorMap();
             // Two key colours, this one and 255,12,0 below, both map to colour1. The artwork can
             // use either shade for the first colour slot.
             cm1.OldColor = System.Drawing.Color.FromArgb(255, 0, 19);
             cm1.NewColor = System.Drawing.Color.FromArgb(alpha, getColour(colour1));
-            list.Add(cm1);
+            colourMaps.Add(cm1);
             System.Drawing.Imaging.ColorMap cm2 = new System.Drawing.Imaging.ColorMap();
             cm2.OldColor = System.Drawing.Color.FromArgb(255, 12, 0);
             cm2.NewColor = System.Drawing.Color.FromArgb(alpha, getColour(colour1));
-            list.Add(cm2);
+            colourMaps.Add(cm2);
             System.Drawing.Imaging.ColorMap cm3 = new System.Drawing.Imaging.ColorMap();
             // The key colours 255,12,0 / 0,90,255 / 255,216,0 / 32,169,0 are also entries in the
             // palette above. If those palette entries are drawn into the art before mapping, they
             // get recoloured too.
             cm3.OldColor = System.Drawing.Color.FromArgb(0, 90, 255);
             cm3.NewColor = System.Drawing.Color.FromArgb(alpha, getColour(colour2));
-            list.Add(cm3);
+            colourMaps.Add(cm3);
             System.Drawing.Imaging.ColorMap cm4 = new System.Drawing.Imaging.ColorMap();
             cm4.OldColor = System.Drawing.Color.FromArgb(255, 216, 0);
             cm4.NewColor = System.Drawing.Color.FromArgb(alpha, getColour(colour3));
-            list.Add(cm4);
+            colourMaps.Add(cm4);
             System.Drawing.Imaging.ColorMap cm5 = new System.Drawing.Imaging.ColorMap();
             cm5.OldColor = System.Drawing.Color.FromArgb(32, 169, 0);
             cm5.NewColor = System.Drawing.Color.FromArgb(alpha, getColour(colour4));
-            list.Add(cm5);
+            colourMaps.Add(cm5);
 			// The order of the array does not affect the result, because each entry matches one
 			// distinct old colour.
-			return list.ToArray();
+			return colourMaps.ToArray();
 		}
     }
 
